@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class PluginManager : MonoBehaviour
+{
+	private static PluginManager m_instance = null;
+	
+	/// <summary>
+	/// m_instance is never assigned here, so every call builds a new plugin tree and returns null.
+	/// </summary>
+	public static PluginManager GetInstance()
+	{
+		if( m_instance == null )
+		{
+			GameObject go = new GameObject("PluginsManager", typeof(PluginsManagerScript));
+			
+			GameObject tjGo = new GameObject("TapjoyAndroidManager", typeof(TapjoyAndroidManager));
+			tjGo.transform.parent = go.transform;
+			
+			GameObject rmGo = new GameObject("EtceteraAndroidManager", typeof(EtceteraAndroidManager) );
+			rmGo.transform.parent = go.transform;
+			
+			GameObject p = GameObject.Find("_Game");
+			if(p == null)
+				p = new GameObject("_Game");
+			
+			go.transform.parent = p.transform;
+			
+			DontDestroyOnLoad(p);
+		}
+		
+		return m_instance;
+	}
+}

@@ -1,0 +1,39 @@
+public class UISlider : UIControl {
+	private System.Single m_elapsedTime;
+	private UnityEngine.Vector2 m_prevMousePos;
+	
+	/// <summary>
+	/// The press time and position are kept so that a release can recognise a tap.
+	/// </summary>
+	protected override void OnPress(UIControl.ControlEvent p_event){
+		base.OnPress(p_event);
+		System.Object[] _p = p_event.param as System.Object[];
+		m_prevMousePos = (UnityEngine.Vector2)_p[1];
+		m_elapsedTime = UnityEngine.Time.time;
+	}
+	protected override void OnRelease(UIControl.ControlEvent p_event){
+		base.OnRelease(p_event);
+		System.Object[] _p = p_event.param as System.Object[];
+		System.Single _curTime = UnityEngine.Time.time;
+		UnityEngine.Vector2 _pos = (UnityEngine.Vector2)_p[1];
+		UnityEngine.Vector2 _mouseDelta = _pos - m_prevMousePos;
+		// A click needs a release within 0.2 seconds and no movement at all; any drag delta
+		// suppresses it.
+		if (_curTime - m_elapsedTime < .2f && _mouseDelta.x == 0 && _mouseDelta.y == 0){
+			Game.GetUIManager().QueueEvent(new UIEvent("click", this.lastTriggeringController, this.lastTouchId, new System.Object[]{this.name,_pos}));
+		}
+	}
+	
+	/// <summary>
+	/// Each drag reports only the movement since the previous drag or press, not the total from the
+	/// start.
+	/// </summary>
+	protected override void OnDrag(UIControl.ControlEvent p_event){
+		base.OnDrag(p_event);
+		System.Object[] _p = p_event.param as System.Object[];
+		UnityEngine.Vector2 _pos = (UnityEngine.Vector2)_p[1];
+		UnityEngine.Vector2 _mouseDelta = _pos - m_prevMousePos;
+		m_prevMousePos = _pos;
+		Game.GetUIManager().QueueEvent(new UIEvent("drag", this.lastTriggeringController, this.lastTouchId, new System.Object[]{this.name,_mouseDelta}));
+	}
+}
