@@ -1,5 +1,4 @@
 using UnityEngine;
-using StateMachine = BaseFrame.StateMachine;
 
 /// <summary>
 /// Screen state for the achievement pages, which split the list into two pages shown one at a time.

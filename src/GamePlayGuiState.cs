@@ -1,5 +1,4 @@
 using UnityEngine;
-using StateMachine = BaseFrame.StateMachine;
 
 /// <summary>
 /// Screen state for the in-game bar: hints, retry, next puzzle, instructions, sharing and the debug

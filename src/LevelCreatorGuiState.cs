@@ -1,5 +1,4 @@
 using UnityEngine;
-using StateMachine = BaseFrame.StateMachine;
 
 /// <summary>
 /// Screen state for the level editor. It switches between edit mode and test mode, with one mode

@@ -1,7 +1,6 @@
 // String constants used for load/save levels properties
 
 using System.Collections.Generic;
-using STP.Core;
 
 /// <summary>
 /// Static table of per-level rules, keyed by level resource path.

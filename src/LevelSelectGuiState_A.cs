@@ -1,5 +1,4 @@
 using UnityEngine;
-using StateMachine = BaseFrame.StateMachine;
 using System;
 
 

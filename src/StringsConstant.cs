@@ -1,5 +1,4 @@
 using UnityEngine;
-using STP.Core;
 
 // constant strings, will be translated while we're at it
 // Localization Manager should be initialized before initialize the string(s)

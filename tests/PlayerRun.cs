@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>
+/// Runs the player as the user does, each run in a fresh process: the input script in, the
+/// printed lines out. A fresh PlayerPrefs file per run unless one is given.
+/// </summary>
+public static class PlayerRun
+{
+	public static string NewPrefs()
+	{
+		return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+	}
+
+	public static string Play(string p_script, string p_prefs = null, IDictionary<string, string> p_settings = null)
+	{
+		ProcessStartInfo l_start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
+		l_start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
+		l_start.RedirectStandardInput = true;
+		l_start.RedirectStandardOutput = true;
+		l_start.Environment["PLAYER_PREFS"] = p_prefs ?? NewPrefs();
+		if (p_settings != null)
+		{
+			foreach (KeyValuePair<string, string> l_setting in p_settings)
+				l_start.Environment[l_setting.Key] = l_setting.Value;
+		}
+		using (Process l_player = Process.Start(l_start))
+		{
+			l_player.StandardInput.Write(p_script.Replace(";", "\n"));
+			l_player.StandardInput.Close();
+			string l_output = l_player.StandardOutput.ReadToEnd();
+			l_player.WaitForExit();
+			return l_output;
+		}
+	}
+}
