@@ -148,7 +148,7 @@ public static class Program
 
 	/// <summary>
 	/// The point a command names: "X Y" for tap, press and move, else the name of a visible object
-	/// (the end of its path) or "X,Y", one for each argument of drag.
+	/// (the end of its path, or of a parent's path) or "X,Y", one for each argument of drag.
 	/// </summary>
 	private static bool Point(string[] p_command, int p_index, out Vector2 p_point)
 	{
@@ -170,7 +170,10 @@ public static class Program
 		List<VisibleObject> l_found = new List<VisibleObject>();
 		foreach (VisibleObject l_object in Engine.VisibleObjects())
 		{
-			if (l_object.path == l_token || l_object.path.EndsWith("/" + l_token))
+			// An object is also found by the name of a parent it is drawn under, such as a
+			// matchstick by its own name when its mesh is a child.
+			string l_path = "/" + l_object.path + "/";
+			if (l_path.Contains("/" + l_token + "/"))
 				l_found.Add(l_object);
 		}
 		if (l_found.Count != 1)
@@ -202,7 +205,12 @@ public static class Program
 		foreach (KeyValuePair<Rect, string> l_label in Engine.Labels())
 		{
 			if (l_label.Value != null && l_label.Value.Trim().Length > 0)
-				Engine.output.WriteLine("[screen] label " + Format(l_label.Key) + " \"" + l_label.Value.Replace("\n", "\\n") + "\"");
+			{
+				// GUI areas count y from the top; the listing counts it from the bottom, as touches do.
+				Rect l_area = l_label.Key;
+				l_area.y = UnityEngine.Screen.height - l_area.y - l_area.height;
+				Engine.output.WriteLine("[screen] label " + Format(l_area) + " \"" + l_label.Value.Replace("\n", "\\n") + "\"");
+			}
 		}
 	}
 
