@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -99,5 +100,93 @@ public class RuleTests
 		Assert.Equal(new object[] { Achievements.THE_PATIENT }, l_unlocked);
 		Assert.True(Achievements.IsAchievementUnlocked(Achievements.THE_PATIENT));
 		Assert.Equal(Achievements.UNLOCKED, PlayerPrefs.GetInt(Achievements.ACHIEVEMENT_ID + Achievements.THE_PATIENT));
+	}
+
+	/// <summary>
+	/// The sticks of one section, each checked to lie on an edge of the playing area of the same
+	/// orientation.
+	/// </summary>
+	private static HashSet<(int, int)> Sticks(level_builder p_level, List<string> p_rows, System.Func<int, int, level_builder.Orientation> p_orientation)
+	{
+		HashSet<(int, int)> l_sticks = new HashSet<(int, int)>();
+		for (int y = 0; y < p_rows.Count; y++)
+		{
+			for (int x = 0; x < p_rows[y].Length; x++)
+			{
+				level_builder.Orientation l_orientation = p_orientation(x, y);
+				if (l_orientation == level_builder.Orientation.none)
+					continue;
+				Assert.Equal(p_level.GetLevelEdgeOrientation(x, y), l_orientation);
+				l_sticks.Add((x, y));
+			}
+		}
+		return l_sticks;
+	}
+
+	[Fact]
+	public void Every_level_parses_with_sticks_on_edges_and_solutions_exactly_numMoves_away()
+	{
+		EventHandler l_ignore = (p_caller, p_event) => { };
+		EventManager.AddTriggerListener(l_ignore);
+		LevelIdConstant.InitializeLevelProperties();
+		foreach (string l_id in LevelIdConstant.ID_LEVEL)
+		{
+			level_builder l_level = new level_builder(l_id);
+			LevelIdConstant.LevelProperties l_properties = LevelIdConstant.LEVEL_PROPERTIES[l_id];
+			HashSet<(int, int)> l_puzzle = Sticks(l_level, l_level.puzzle, l_level.GetPuzzleEdgeOrientation);
+			Assert.True(l_level.numberOfSolutions > 0, l_id);
+			for (int i = 0; i < l_level.numberOfSolutions; i++)
+			{
+				HashSet<(int, int)> l_solution = Sticks(l_level, l_level.answers[i], (x, y) => l_level.GetSolutionEdgeOrientation(i, x, y));
+				if (l_properties.isMove)
+					Assert.True(l_solution.Count == l_puzzle.Count && l_puzzle.Except(l_solution).Count() == l_properties.numMoves, l_id);
+				else
+					Assert.True(l_solution.IsSubsetOf(l_puzzle) && l_puzzle.Count - l_solution.Count == l_properties.numMoves, l_id);
+			}
+		}
+		EventManager.RemoveTriggerListener(l_ignore);
+	}
+
+	[Fact]
+	public void Level_builder_splits_sections_at_blank_lines_and_makes_two_diagonals_of_an_X()
+	{
+		List<GameObject> l_grids = new List<GameObject>();
+		EventHandler l_grid = (p_caller, p_event) =>
+		{
+			if (p_event.ID == GameTriggerConstant.TRIGGER_SEND_GRID_INSTANCE)
+				l_grids.Add((GameObject)p_event.data);
+		};
+		EventManager.AddTriggerListener(l_grid);
+		level_builder l_level = new level_builder("levels/level_1");
+		level_builder l_creator = new level_builder("levels/level_creator2");
+		EventManager.RemoveTriggerListener(l_grid);
+
+		Assert.Equal(new[] { 7, 7, 4 }, new[] { l_level.playingArea.Count, l_level.puzzle.Count, l_level.numberOfSolutions });
+		Assert.Equal(7, l_level.answers[3].Count);
+		Assert.Empty(l_creator.answers);
+		Assert.Equal(level_builder.Orientation.diagonalLeft | level_builder.Orientation.diagonalRight, l_creator.GetLevelEdgeOrientation(1, 1));
+		List<string> l_tags = new List<string>();
+		foreach (Transform l_edge in l_grids[1].transform)
+		{
+			if (l_edge.name == "edge1_1")
+				l_tags.Add(l_edge.gameObject.tag);
+		}
+		Assert.Equal(new[] { "LeftDiag", "RightDiag" }, l_tags);
+	}
+
+	[Fact]
+	public void Level_status_reads_level_0_as_open_and_past_the_last_level_as_locked_without_writing_it()
+	{
+		IsolatedGame l_game = new IsolatedGame();
+		string l_prefs = PlayerRun.NewPrefs();
+		l_game.Play("wait 4", l_prefs);
+		dynamic l_core = l_game.Static("GameCoreWrapper", "Instance");
+
+		Assert.Equal(1, (int)l_core.GetLevelStatus(0));
+		Assert.Equal(1, (int)l_core.GetLevelStatus(1));
+		Assert.Equal(0, (int)l_core.GetLevelStatus(61));
+		l_core.SetLevelStatus(61, 2);
+		Assert.Equal(0, (int)l_core.GetLevelStatus(61));
+		Assert.DoesNotContain("level_61", File.ReadAllText(l_prefs));
 	}
 }
