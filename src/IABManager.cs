@@ -13,6 +13,7 @@ public class IABManager : MonoBehaviour {
 
 	void Start(){
 		EventManager.AddTriggerListener(TriggerListener);
+		IABAndroid.init(IN_APP_BILLING_KEY);
 	}
 	
 	// Update is called once per frame
@@ -27,6 +28,7 @@ public class IABManager : MonoBehaviour {
 			string _productId = (string)p_eventData.data;
 			
 			if (isBillingSupported == true) {
+				IABAndroid.purchaseProduct(_productId);
 			}
 		}
 	}

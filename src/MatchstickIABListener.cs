@@ -4,14 +4,31 @@ public class MatchstickIABListener : MonoBehaviour
 {
 	void OnEnable()
 	{
+		IABAndroidManager.billingSupportedEvent += billingSupportedEvent;
+		IABAndroidManager.purchaseSucceededEvent += purchaseSucceededEvent;
+		IABAndroidManager.purchaseFailedEvent += purchaseFailedEvent;
+		IABAndroidManager.purchaseCancelledEvent += purchaseCancelledEvent;
+		IABAndroidManager.purchaseRefundedEvent += purchaseRefundedEvent;
+		IABAndroidManager.purchaseSignatureVerifiedEvent += purchaseSignatureVerifiedEvent;
+		IABAndroidManager.transactionsRestoredEvent += transactionsRestoredEvent;
+		IABAndroidManager.transactionRestoreFailedEvent += transactionRestoreFailedEvent;
 	}
 	
 	void OnDisable()
 	{
+		IABAndroidManager.billingSupportedEvent -= billingSupportedEvent;
+		IABAndroidManager.purchaseSucceededEvent -= purchaseSucceededEvent;
+		IABAndroidManager.purchaseFailedEvent -= purchaseFailedEvent;
+		IABAndroidManager.purchaseCancelledEvent -= purchaseCancelledEvent;
+		IABAndroidManager.purchaseRefundedEvent -= purchaseRefundedEvent;
+		IABAndroidManager.purchaseSignatureVerifiedEvent -= purchaseSignatureVerifiedEvent;
+		IABAndroidManager.transactionsRestoredEvent -= transactionsRestoredEvent;
+		IABAndroidManager.transactionRestoreFailedEvent -= transactionRestoreFailedEvent;
 	}
 	
 	void billingSupportedEvent(bool isSupported)
 	{
+		IABManager.isBillingSupported = isSupported;
 	}
 
 	void purchaseSignatureVerifiedEvent (string signedData, string signature)
