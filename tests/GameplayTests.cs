@@ -30,13 +30,6 @@ public class GameplayTests
 		return l_end < 0 ? l_screen : l_screen.Substring(0, l_end);
 	}
 
-	private static string Prefs(string p_lines)
-	{
-		string l_prefs = PlayerRun.NewPrefs();
-		File.WriteAllText(l_prefs, p_lines.Replace(" ", "\t").Replace(";", "\n") + "\n");
-		return l_prefs;
-	}
-
 	[Fact]
 	public void Move_level_played_to_the_end_clears_marks_it_finished_and_opens_the_next()
 	{
@@ -79,7 +72,7 @@ public class GameplayTests
 	{
 		string[] l_removals = Levels.Solve(3).Split(';');
 		string l_output = PlayerRun.Play("wait 4;tap btnPlay;tap btnLvl3;tap instructionPopup/btnExit;screen;" + l_removals[0] + ";screen;"
-			+ l_removals[1] + ";" + l_removals[2] + ";screen;quit", Prefs("i levels/level_3 1"));
+			+ l_removals[1] + ";" + l_removals[2] + ";screen;quit", PlayerRun.Prefs("i levels/level_3 1"));
 
 		string[] l_screens = Screens(l_output);
 		string l_stick = l_removals[0].Substring(4);
@@ -99,7 +92,7 @@ public class GameplayTests
 		string l_move = Levels.Solve(2).Split(';')[0];
 		string l_output = PlayerRun.Play("wait 4;tap btnPlay;tap btnLvl2;tap instructionPopup/btnExit;screen;" + l_move
 			+ ";tap btnRetry;screen;tap instructionPopup/btnExit;tap btnInstruction;screen;tap instructionPopup/btnExit;tap gamePlayUi/btnFacebook;"
-			+ "tap btnNextPuzzle;screen;tap instructionPopup/btnExit;screen;tap btnBackToLvlSelect;screen;quit", Prefs("i levels/level_2 2;i levels/level_3 1"));
+			+ "tap btnNextPuzzle;screen;tap instructionPopup/btnExit;screen;tap btnBackToLvlSelect;screen;quit", PlayerRun.Prefs("i levels/level_2 2;i levels/level_3 1"));
 
 		string[] l_screens = Screens(l_output);
 		string l_stick = Regex.Match(l_screens[1], "Puzzle/" + l_move.Split(' ')[1] + @"/stick \(.*?\)").Value;
@@ -118,7 +111,7 @@ public class GameplayTests
 	[Fact]
 	public void Hints_use_free_ones_first_show_the_picture_reset_the_level_and_leave_the_buy_popup_when_none_are_left()
 	{
-		string l_prefs = Prefs("i firstrundata 1;i sfxsettingsID 1;i hintids 1;i 12321 1");
+		string l_prefs = PlayerRun.Prefs("i firstrundata 1;i sfxsettingsID 1;i hintids 1;i 12321 1");
 		string l_output = PlayerRun.Play(LEVEL_1 + "screen;drag matchStick5_0 edge1_2;tap btnShowHint;screen;tap showHintPopup/btnExit;screen;"
 			+ "tap btnShowHint;tap showHintPopup/btnExit;screen;tap gamePlayUi/btnBuyHint;screen;quit", l_prefs);
 
@@ -179,7 +172,7 @@ public class GameplayTests
 	[Fact]
 	public void Key_R_wipes_the_saved_progress_so_the_next_start_is_a_first_run()
 	{
-		string l_prefs = Prefs("i firstrundata 1;i hintids 0;i levels/level_2 2");
+		string l_prefs = PlayerRun.Prefs("i firstrundata 1;i hintids 0;i levels/level_2 2");
 		PlayerRun.Play("wait 4;key R;quit", l_prefs);
 		string l_output = PlayerRun.Play("wait 4;tap btnPlay;screen;tap btnLvl1;tap instructionPopup/btnExit;screen;quit", l_prefs);
 
@@ -214,7 +207,7 @@ public class GameplayTests
 		(int x, int y) l_kept = Levels.Sections("level_3")[2].First();
 		string l_wrong = PlayerRun.Play("wait 4;tap btnPlay;tap btnLvl3;tap instructionPopup/btnExit;" + l_removals[0] + ";" + l_removals[1]
 			+ ";tap matchStick" + l_kept.x + "_" + l_kept.y + ";quit",
-			Prefs("i levels/level_3 1"));
+			PlayerRun.Prefs("i levels/level_3 1"));
 		Assert.Contains("[sound] failed volume 1", l_wrong);
 		Assert.DoesNotContain("cleared", l_wrong);
 	}

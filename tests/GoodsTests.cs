@@ -13,7 +13,7 @@ using Xunit;
 /// </summary>
 public class GoodsTests
 {
-	private const string NO_FREE_HINTS = "i\tfirstrundata\t1\ni\thintids\t0\n";
+	private const string NO_FREE_HINTS = "i firstrundata 1;i hintids 0";
 	private const string LEVEL_1 = "wait 4;tap btnPlay;tap btnLvl1;tap instructionPopup/btnExit;screen;";
 	private const string GOODS = "http://127.0.0.1:{0}/unity3d/live/virtualgoods/";
 
@@ -29,13 +29,6 @@ public class GoodsTests
 	private static Dictionary<string, string> Hosts(int p_port)
 	{
 		return new Dictionary<string, string> { { "PLAYER_WEB_HOSTS", "games.example=127.0.0.1:" + p_port } };
-	}
-
-	private static string Prefs(string p_text)
-	{
-		string l_prefs = PlayerRun.NewPrefs();
-		File.WriteAllText(l_prefs, p_text);
-		return l_prefs;
 	}
 
 	/// <summary>
@@ -72,7 +65,7 @@ public class GoodsTests
 		IsolatedGame l_game = new IsolatedGame();
 		l_game.Type("IABAndroid").GetField("answerPaid").SetValue(null, true);
 		string l_output = l_game.Play("wait 4;tap btnBuyHint;tap btnBuyPack1Hints;tap btnBuyPack2Hints;tap btnBuyPack3Hints;tap buyHintPopup/btnExit;" + LEVEL_1 + "quit",
-			Prefs(NO_FREE_HINTS), Hosts(l_port));
+			PlayerRun.Prefs(NO_FREE_HINTS), Hosts(l_port));
 		string l_stored = Post(l_port, "download.php", "sid=268435462&phoneid=device-0001");
 		l_server.Stop();
 
@@ -90,7 +83,7 @@ public class GoodsTests
 		GoodsServer l_server = new GoodsServer("127.0.0.1:" + l_port);
 		l_server.Start();
 		Post(l_port, "upload.php", "sid=268435462&phoneid=device-0001&vid=12321&qty=3");
-		string l_first = PlayerRun.Play(LEVEL_1 + "tap btnShowHint;tap showHintPopup/btnExit;quit", Prefs(NO_FREE_HINTS), Hosts(l_port));
+		string l_first = PlayerRun.Play(LEVEL_1 + "tap btnShowHint;tap showHintPopup/btnExit;quit", PlayerRun.Prefs(NO_FREE_HINTS), Hosts(l_port));
 		string l_stored = Post(l_port, "download.php", "sid=268435462&phoneid=device-0001");
 		string l_newInstall = PlayerRun.Play(LEVEL_1 + "quit", null, Hosts(l_port));
 		l_server.Stop();
@@ -105,7 +98,7 @@ public class GoodsTests
 	[Fact]
 	public void Without_the_server_the_count_stored_on_the_device_is_used()
 	{
-		string l_output = PlayerRun.Play(LEVEL_1 + "quit", Prefs(NO_FREE_HINTS + "i\t12321\t2\n"), Hosts(FreePort()));
+		string l_output = PlayerRun.Play(LEVEL_1 + "quit", PlayerRun.Prefs(NO_FREE_HINTS + ";i 12321 2"), Hosts(FreePort()));
 
 		Assert.Matches(@"\[web\] POST http://games.example/unity3d/live/virtualgoods/download.php .* -> [^""]", l_output);
 		Assert.Contains("label (24,14 48x21) \"x2\"", l_output);
@@ -125,7 +118,7 @@ public class GoodsTests
 			l_context.Response.OutputStream.Write(l_reply, 0, l_reply.Length);
 			l_context.Response.Close();
 		}) { IsBackground = true }.Start();
-		string l_output = PlayerRun.Play(LEVEL_1 + "quit", Prefs(NO_FREE_HINTS), Hosts(l_port));
+		string l_output = PlayerRun.Play(LEVEL_1 + "quit", PlayerRun.Prefs(NO_FREE_HINTS), Hosts(l_port));
 		l_server.Close();
 
 		Assert.Contains("label (24,14 48x21) \"x4\"", l_output);

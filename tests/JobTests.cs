@@ -89,8 +89,7 @@ public class JobTests
 	[Fact]
 	public void Level_select_shows_three_pages_of_locked_open_and_finished_levels()
 	{
-		string l_prefs = PlayerRun.NewPrefs();
-		File.WriteAllText(l_prefs, "i\tlevels/level_1\t2\ni\tlevels/level_2\t1\n");
+		string l_prefs = PlayerRun.Prefs("i levels/level_1 2;i levels/level_2 1");
 		string l_output = PlayerRun.Play("wait 4;tap btnPlay;screen;tap btnNextSet;tap btnNextSet;screen;tap btnBackToMain;screen;quit", l_prefs);
 
 		string[] l_screens = l_output.Split("[player] screen");

@@ -14,6 +14,16 @@ public static class PlayerRun
 		return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 	}
 
+	/// <summary>
+	/// A new PlayerPrefs file holding the given entries, written "i key value;i key value".
+	/// </summary>
+	public static string Prefs(string p_entries)
+	{
+		string l_prefs = NewPrefs();
+		File.WriteAllText(l_prefs, p_entries.Replace(" ", "\t").Replace(";", "\n") + "\n");
+		return l_prefs;
+	}
+
 	public static string Play(string p_script, string p_prefs = null, IDictionary<string, string> p_settings = null)
 	{
 		ProcessStartInfo l_start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");

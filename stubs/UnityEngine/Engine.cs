@@ -45,7 +45,6 @@ namespace UnityEngine
 		public static string resourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		public static bool quitRequested { get { return s_quitRequested; } }
-		public static float time { get { return s_time; } }
 
 		internal static void Print(string p_kind, string p_text)
 		{

@@ -102,11 +102,11 @@ namespace UnityEngine
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, A = 97, R = 114, Escape = 27 }
+	public enum KeyCode { A = 97, R = 114, Escape = 27 }
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4 }
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
+	public enum TextAnchor { UpperLeft = 0, MiddleCenter = 4 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3 }
+	public enum RuntimePlatform { Android = 11 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum TouchScreenKeyboardType { Default = 0 }
 
