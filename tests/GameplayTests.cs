@@ -11,25 +11,6 @@ public class GameplayTests
 {
 	private const string LEVEL_1 = "wait 4;tap btnPlay;tap btnLvl1;tap instructionPopup/btnExit;";
 
-	/// <summary>
-	/// The output split at each screen command: element 0 is what came before the first; each
-	/// element runs up to the next screen command.
-	/// </summary>
-	private static string[] Screens(string p_output)
-	{
-		return p_output.Split("[player] screen");
-	}
-
-	/// <summary>
-	/// Only the listing a screen command printed, without what the next commands printed.
-	/// </summary>
-	private static string Listing(string[] p_screens, int p_index)
-	{
-		string l_screen = p_screens[p_index];
-		int l_end = l_screen.IndexOf("[player]");
-		return l_end < 0 ? l_screen : l_screen.Substring(0, l_end);
-	}
-
 	[Fact]
 	public void Move_level_played_to_the_end_clears_marks_it_finished_and_opens_the_next()
 	{
@@ -39,12 +20,12 @@ public class GameplayTests
 			+ l_solve + ";screen;tap btnRetryLvl;screen;" + l_solve + ";tap levelClearPopup/btnExit;screen;"
 			+ "tap btnLvl1;tap instructionPopup/btnExit;" + l_solve + ";tap btnNextLvl;screen;quit", l_prefs);
 
-		string[] l_screens = Screens(l_output);
+		string[] l_screens = PlayerRun.Screens(l_output);
 		Assert.Contains("\"Move 2 matchsticks to make 6 squares of the same size, with no loose matchsticks.\\n\\nDrag a matchstick onto a free edge to move it.\"", l_screens[1]);
 		Assert.Contains("Puzzle/matchStick5_0/stick (259,211 32x3)", l_screens[2]);
 		Assert.Contains("[sound] cleared volume 1", l_screens[2]);
 		Assert.Contains("levelClearPopup/btnNextLvl", l_screens[3]);
-		Assert.DoesNotContain("levelClearPopup", Listing(l_screens, 4));
+		Assert.DoesNotContain("levelClearPopup", PlayerRun.Listing(l_screens, 4));
 		Assert.Contains("Puzzle/matchStick5_0/stick (259,211 32x3)", l_screens[4]);
 		Assert.Contains("levelSelectUI_A/imgFinLvl1 ", l_screens[5]);
 		Assert.Contains("levelSelectUI_A/btnLvl2 (136,216 48x32) button\n", l_screens[5]);
@@ -58,7 +39,7 @@ public class GameplayTests
 		string l_prefs = PlayerRun.NewPrefs();
 		string l_output = PlayerRun.Play(LEVEL_1 + "drag matchStick5_0 edge1_2;drag matchStick6_1 edge1_0;screen;wait 1;screen;wait 0.3;screen;quit", l_prefs);
 
-		string[] l_screens = Screens(l_output);
+		string[] l_screens = PlayerRun.Screens(l_output);
 		Assert.Contains("[sound] failed volume 1", l_screens[0]);
 		Assert.Contains("crossMatchstick (216,200 48x48)", l_screens[1]);
 		Assert.Contains("Puzzle/matchStick6_1/stick (189,211 32x3)", l_screens[2]);
@@ -74,13 +55,13 @@ public class GameplayTests
 		string l_output = PlayerRun.Play("wait 4;tap btnPlay;tap btnLvl3;tap instructionPopup/btnExit;screen;" + l_removals[0] + ";screen;"
 			+ l_removals[1] + ";" + l_removals[2] + ";screen;quit", PlayerRun.Prefs("i levels/level_3 1"));
 
-		string[] l_screens = Screens(l_output);
+		string[] l_screens = PlayerRun.Screens(l_output);
 		string l_stick = l_removals[0].Substring(4);
 		Match l_place = Regex.Match(l_screens[1], "Puzzle/" + l_stick + @"/stick \((\d+),(\d+) (\d+)x(\d+)\)");
 		int l_centreX = int.Parse(l_place.Groups[1].Value) + int.Parse(l_place.Groups[3].Value) / 2;
-		int l_sparksX = int.Parse(Regex.Match(Listing(l_screens, 2), @"sparksEffects \((\d+),").Groups[1].Value) + 12;
+		int l_sparksX = int.Parse(Regex.Match(PlayerRun.Listing(l_screens, 2), @"sparksEffects \((\d+),").Groups[1].Value) + 12;
 		Assert.InRange(l_sparksX, l_centreX - 2, l_centreX + 2);
-		Assert.DoesNotContain(l_stick, Listing(l_screens, 2));
+		Assert.DoesNotContain(l_stick, PlayerRun.Listing(l_screens, 2));
 		Assert.DoesNotContain("cleared", l_screens[1]);
 		Assert.Contains("[sound] cleared volume 1", l_screens[2]);
 		Assert.Contains("levelClearPopup/btnNextLvl", l_screens[3]);
@@ -94,7 +75,7 @@ public class GameplayTests
 			+ ";tap btnRetry;screen;tap instructionPopup/btnExit;tap btnInstruction;screen;tap instructionPopup/btnExit;tap gamePlayUi/btnFacebook;"
 			+ "tap btnNextPuzzle;screen;tap instructionPopup/btnExit;screen;tap btnBackToLvlSelect;screen;quit", PlayerRun.Prefs("i levels/level_2 2;i levels/level_3 1"));
 
-		string[] l_screens = Screens(l_output);
+		string[] l_screens = PlayerRun.Screens(l_output);
 		string l_stick = Regex.Match(l_screens[1], "Puzzle/" + l_move.Split(' ')[1] + @"/stick \(.*?\)").Value;
 		Assert.Contains("gamePlayUi/btnNextPuzzle", l_screens[1]);
 		Assert.Contains("instructionPopup/btnExit", l_screens[2]);
@@ -115,13 +96,13 @@ public class GameplayTests
 		string l_output = PlayerRun.Play(LEVEL_1 + "screen;drag matchStick5_0 edge1_2;tap btnShowHint;screen;tap showHintPopup/btnExit;screen;"
 			+ "tap btnShowHint;tap showHintPopup/btnExit;screen;tap gamePlayUi/btnBuyHint;screen;quit", l_prefs);
 
-		string[] l_screens = Screens(l_output);
+		string[] l_screens = PlayerRun.Screens(l_output);
 		Assert.Contains("label (24,14 48x21) \"x2\"", l_screens[1]);
 		Assert.Contains("showHintPopup/imgHint (160,120 160x128) hint_1", l_screens[2]);
 		Assert.Contains("Puzzle/matchStick5_0/stick (259,211 32x3)", l_screens[3]);
 		Assert.Contains("label (24,14 48x21) \"x1\"", l_screens[3]);
 		Assert.Contains("upload.php sid=268435462&phoneid=device-0001&vid=12321&qty=0", l_screens[3]);
-		Assert.DoesNotContain("btnShowHint", Listing(l_screens, 4));
+		Assert.DoesNotContain("btnShowHint", PlayerRun.Listing(l_screens, 4));
 		Assert.Contains("buyHintPopup/btnBuyPack1Hints", l_screens[5]);
 		Assert.Contains("i\thintids\t0", File.ReadAllText(l_prefs));
 	}
@@ -134,9 +115,9 @@ public class GameplayTests
 			l_script += "tap btnLvl" + l_level + ";tap instructionPopup/btnExit;" + Levels.Solve(l_level) + ";screen;tap levelClearPopup/btnExit;";
 		string l_output = PlayerRun.Play(l_script + "tap btnLvl1;tap instructionPopup/btnExit;screen;quit");
 
-		string[] l_screens = Screens(l_output);
+		string[] l_screens = PlayerRun.Screens(l_output);
 		for (int i = 1; i <= 4; i++)
-			Assert.DoesNotContain("extraHint", Listing(l_screens, i));
+			Assert.DoesNotContain("extraHint", PlayerRun.Listing(l_screens, i));
 		Assert.Contains("levelClearPopup/extraHint", l_screens[5]);
 		Assert.Contains("label (24,14 48x21) \"x6\"", l_screens[6]);
 	}
@@ -146,7 +127,7 @@ public class GameplayTests
 	{
 		string l_output = PlayerRun.Play(LEVEL_1 + "tap gamePlayUi/btnFacebook;screen;tap btnBackToLvlSelect;tap btnBackToMain;tap btnAchievements;screen;quit");
 
-		string[] l_screens = Screens(l_output);
+		string[] l_screens = PlayerRun.Screens(l_output);
 		Assert.Contains("requestGameHallMethod(\"submitAchievement\", [\"achievementId0\", null]) -> true", l_screens[0]);
 		Assert.Contains("\"Achievement unlocked!\\nThe Preacher\"", l_screens[1]);
 		Assert.Contains("AchievementsUi/achieve0 (16,224 48x48) achieveIcon0", l_screens[2]);
@@ -160,7 +141,7 @@ public class GameplayTests
 			+ "tap btnTestPuzzle;drag matchStick5_4 edge7_0;screen;tap btnEditPuzzle;tap edge0_1;key A;tap btnBackToLvlSelect;"
 			+ "tap btnLvlCreator2;tap 148 244;key A;tap btnInstruction;screen;quit");
 
-		string[] l_screens = Screens(l_output);
+		string[] l_screens = PlayerRun.Screens(l_output);
 		Assert.Contains("\"Tap an edge to add a matchstick", l_screens[1]);
 		Assert.Contains("Puzzle/matchStick5_4/stick (242,264 32x3)", l_screens[2]);
 		Assert.Contains("levelCreatorUi/btnEditPuzzle", l_screens[2]);
@@ -176,7 +157,7 @@ public class GameplayTests
 		PlayerRun.Play("wait 4;key R;quit", l_prefs);
 		string l_output = PlayerRun.Play("wait 4;tap btnPlay;screen;tap btnLvl1;tap instructionPopup/btnExit;screen;quit", l_prefs);
 
-		string[] l_screens = Screens(l_output);
+		string[] l_screens = PlayerRun.Screens(l_output);
 		Assert.Contains("levelSelectUI_A/btnLvl2 (136,216 48x32) button_disabled", l_screens[1]);
 		Assert.Contains("label (24,14 48x21) \"x5\"", l_screens[2]);
 	}
@@ -189,7 +170,7 @@ public class GameplayTests
 			+ "tap btnBackToMain;tap btnSettings;tap btnBgm;tap settingsPopup/btnExit;tap btnPlay;tap btnLvl1;tap instructionPopup/btnExit;tap gamePlayUi/btnFacebook;quit", l_prefs);
 		string l_output = PlayerRun.Play("wait 4;tap btnAchievements;screen;tap btnBackToMain;tap btnPlay;screen;tap btnLvl1;tap instructionPopup/btnExit;screen;quit", l_prefs);
 
-		string[] l_screens = Screens(l_output);
+		string[] l_screens = PlayerRun.Screens(l_output);
 		Assert.Contains("[sound] matchstickBgm volume 0 loop", l_screens[0]);
 		Assert.Contains("AchievementsUi/achieve0 (16,224 48x48) achieveIcon0", l_screens[1]);
 		Assert.Contains("levelSelectUI_A/imgFinLvl1 ", l_screens[2]);

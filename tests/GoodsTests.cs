@@ -26,6 +26,14 @@ public class GoodsTests
 		return l_port;
 	}
 
+	private static GoodsServer StartServer(out int p_port)
+	{
+		p_port = FreePort();
+		GoodsServer l_server = new GoodsServer("127.0.0.1:" + p_port);
+		l_server.Start();
+		return l_server;
+	}
+
 	private static Dictionary<string, string> Hosts(int p_port)
 	{
 		return new Dictionary<string, string> { { "PLAYER_WEB_HOSTS", "games.example=127.0.0.1:" + p_port } };
@@ -59,9 +67,8 @@ public class GoodsTests
 	[Fact]
 	public void Paid_purchases_add_4_8_and_18_bought_hints_and_upload_the_new_count()
 	{
-		int l_port = FreePort();
-		GoodsServer l_server = new GoodsServer("127.0.0.1:" + l_port);
-		l_server.Start();
+		int l_port;
+		GoodsServer l_server = StartServer(out l_port);
 		IsolatedGame l_game = new IsolatedGame();
 		l_game.Type("IABAndroid").GetField("answerPaid").SetValue(null, true);
 		string l_output = l_game.Play("wait 4;tap btnBuyHint;tap btnBuyPack1Hints;tap btnBuyPack2Hints;tap btnBuyPack3Hints;tap buyHintPopup/btnExit;" + LEVEL_1 + "quit",
@@ -79,9 +86,8 @@ public class GoodsTests
 	[Fact]
 	public void Bought_hints_are_read_from_the_server_at_start_and_written_when_used()
 	{
-		int l_port = FreePort();
-		GoodsServer l_server = new GoodsServer("127.0.0.1:" + l_port);
-		l_server.Start();
+		int l_port;
+		GoodsServer l_server = StartServer(out l_port);
 		Post(l_port, "upload.php", "sid=268435462&phoneid=device-0001&vid=12321&qty=3");
 		string l_first = PlayerRun.Play(LEVEL_1 + "tap btnShowHint;tap showHintPopup/btnExit;quit", PlayerRun.Prefs(NO_FREE_HINTS), Hosts(l_port));
 		string l_stored = Post(l_port, "download.php", "sid=268435462&phoneid=device-0001");

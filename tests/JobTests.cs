@@ -7,16 +7,6 @@ using Xunit;
 /// </summary>
 public class JobTests
 {
-	/// <summary>
-	/// The lines of the last screen listing in the output.
-	/// </summary>
-	public static string LastScreen(string p_output)
-	{
-		int l_start = p_output.LastIndexOf("[player] screen");
-		int l_end = p_output.IndexOf("[player]", l_start + 1);
-		return l_end < 0 ? p_output.Substring(l_start) : p_output.Substring(l_start, l_end - l_start);
-	}
-
 	[Fact]
 	public void Launch_shows_the_loading_scene_then_the_main_menu_after_3_seconds()
 	{
@@ -27,7 +17,7 @@ public class JobTests
 		Assert.Contains("currentActivity.displayAds()", l_loading);
 		Assert.Contains("currentActivity.changeAdsPos(48)", l_loading);
 		Assert.DoesNotContain("mainMenuUI", l_loading);
-		Assert.Contains("mainMenuUI/btnPlay", LastScreen(l_output));
+		Assert.Contains("mainMenuUI/btnPlay", PlayerRun.LastListing(l_output));
 		Assert.DoesNotContain("[exception]", l_output);
 	}
 
@@ -36,13 +26,13 @@ public class JobTests
 	{
 		string l_prefs = PlayerRun.NewPrefs();
 		string l_first = PlayerRun.Play("wait 4;tap btnSettings;tap btnSfx;tap btnBgm;screen;quit", l_prefs);
-		Assert.Contains("settingsPopup/btnSfx (160,160 64x32) btn_off", LastScreen(l_first));
-		Assert.Contains("settingsPopup/btnBgm (256,160 64x32) btn_off", LastScreen(l_first));
+		Assert.Contains("settingsPopup/btnSfx (160,160 64x32) btn_off", PlayerRun.LastListing(l_first));
+		Assert.Contains("settingsPopup/btnBgm (256,160 64x32) btn_off", PlayerRun.LastListing(l_first));
 		Assert.Contains("[sound] genericButton volume 0", l_first);
 
 		string l_second = PlayerRun.Play("wait 4;tap btnSettings;screen;tap btnSfx;tap settingsPopup/btnExit;quit", l_prefs);
 		Assert.Contains("[sound] matchstickBgm volume 0 loop", l_second);
-		Assert.Contains("settingsPopup/btnSfx (160,160 64x32) btn_off", LastScreen(l_second));
+		Assert.Contains("settingsPopup/btnSfx (160,160 64x32) btn_off", PlayerRun.LastListing(l_second));
 		Assert.EndsWith("[sound] genericButton volume 1", l_second.Substring(0, l_second.IndexOf("[player] quit")).Trim());
 	}
 
@@ -52,8 +42,8 @@ public class JobTests
 		string l_output = PlayerRun.Play("wait 4;tap btnInfo;screen;tap infoPopup/btnExit;screen;quit");
 
 		Assert.Contains("label (96,136 288x114) \"Move or remove matchsticks to solve 60 puzzles", l_output);
-		Assert.DoesNotContain("infoPopup", LastScreen(l_output));
-		Assert.Contains("mainMenuUI/btnInfo (208,275 64x32) button\n", LastScreen(l_output));
+		Assert.DoesNotContain("infoPopup", PlayerRun.LastListing(l_output));
+		Assert.Contains("mainMenuUI/btnInfo (208,275 64x32) button\n", PlayerRun.LastListing(l_output));
 	}
 
 	[Fact]
@@ -61,7 +51,7 @@ public class JobTests
 	{
 		string l_output = PlayerRun.Play("wait 4;tap btnFeedback;screen;tap btnSend;quit");
 
-		Assert.Contains("\"We would love to hear from you!", LastScreen(l_output));
+		Assert.Contains("\"We would love to hear from you!", PlayerRun.LastListing(l_output));
 		Assert.Contains("[log] EtceteraAndroid.showEmailComposer to dorritor.app@evtarel.com.cn subject \"Match Stick Support\"", l_output);
 	}
 
@@ -70,7 +60,7 @@ public class JobTests
 	{
 		string l_output = PlayerRun.Play("wait 4;tap btnExit;tap btnNo;screen;tap btnExit;tap btnYes;wait 1;quit");
 
-		Assert.DoesNotContain("exitPopup", LastScreen(l_output));
+		Assert.DoesNotContain("exitPopup", PlayerRun.LastListing(l_output));
 		Assert.Contains("[player] tap btnYes", l_output);
 		Assert.DoesNotContain("[player] wait 1", l_output);
 	}
@@ -92,7 +82,7 @@ public class JobTests
 		string l_prefs = PlayerRun.Prefs("i levels/level_1 2;i levels/level_2 1");
 		string l_output = PlayerRun.Play("wait 4;tap btnPlay;screen;tap btnNextSet;tap btnNextSet;screen;tap btnBackToMain;screen;quit", l_prefs);
 
-		string[] l_screens = l_output.Split("[player] screen");
+		string[] l_screens = PlayerRun.Screens(l_output);
 		Assert.Contains("levelSelectUI_A/btnLvl1 (56,216 48x32) button\n", l_screens[1]);
 		Assert.Contains("levelSelectUI_A/imgFinLvl1 ", l_screens[1]);
 		Assert.Contains("levelSelectUI_A/btnLvl2 (136,216 48x32) button\n", l_screens[1]);
@@ -112,7 +102,7 @@ public class JobTests
 		string l_output = PlayerRun.Play("wait 4;key Escape;screen;key Escape;screen;tap btnPlay;key Escape;screen;"
 			+ "tap btnAchievements;key Escape;screen;tap btnPlay;tap btnLvl1;key Escape;key Escape;screen;quit");
 
-		string[] l_screens = l_output.Split("[player] screen");
+		string[] l_screens = PlayerRun.Screens(l_output);
 		Assert.Contains("exitPopup/btnYes", l_screens[1]);
 		Assert.DoesNotContain("exitPopup", l_screens[2]);
 		Assert.Contains("mainMenuUI/btnPlay", l_screens[3]);
@@ -145,9 +135,9 @@ public class JobTests
 		Assert.Contains("\"Free games\\n Would you like to download more free games?\"", l_launches[2]);
 		Assert.Contains("[url] http://mymenue.com/pogi/ako2.php?pname=com.example.matchstickpuzzles", l_launches[2]);
 		Assert.Contains("\"Enjoying the puzzles? Please take a moment to rate the game.\"", l_launches[4]);
-		Assert.DoesNotContain("rateAppPopup", LastScreen(l_launches[4]));
+		Assert.DoesNotContain("rateAppPopup", PlayerRun.LastListing(l_launches[4]));
 		Assert.Contains("[url] https://play.google.com/store/apps/details?id=com.tacotyph.games.puzzle.matchstickpuzzles", l_launches[9]);
-		Assert.Contains("mainMenuUI/btnPlay (48,275 64x32) button\n", LastScreen(l_launches[9]));
+		Assert.Contains("mainMenuUI/btnPlay (48,275 64x32) button\n", PlayerRun.LastListing(l_launches[9]));
 	}
 
 	[Fact]
@@ -156,6 +146,6 @@ public class JobTests
 		string l_output = PlayerRun.Play("wait 4;tap btnInfo;screen;quit", null, new Dictionary<string, string> { { "PLAYER_LANGUAGE", "xx" } });
 
 		Assert.Contains("java.util.Locale.getDefault().getLanguage() -> \"xx\"", l_output);
-		Assert.Contains("\"Move or remove matchsticks to solve 60 puzzles", LastScreen(l_output));
+		Assert.Contains("\"Move or remove matchsticks to solve 60 puzzles", PlayerRun.LastListing(l_output));
 	}
 }

@@ -45,4 +45,29 @@ public static class PlayerRun
 			return l_output;
 		}
 	}
+
+	/// <summary>
+	/// The output split at each screen command: element 0 is what came before the first; each
+	/// element runs up to the next screen command.
+	/// </summary>
+	public static string[] Screens(string p_output)
+	{
+		return p_output.Split("[player] screen");
+	}
+
+	/// <summary>
+	/// Only the listing a screen command printed, without what the next commands printed.
+	/// </summary>
+	public static string Listing(string[] p_screens, int p_index)
+	{
+		string l_screen = p_screens[p_index];
+		int l_end = l_screen.IndexOf("[player]");
+		return l_end < 0 ? l_screen : l_screen.Substring(0, l_end);
+	}
+
+	public static string LastListing(string p_output)
+	{
+		string[] l_screens = Screens(p_output);
+		return Listing(l_screens, l_screens.Length - 1);
+	}
 }

@@ -136,7 +136,7 @@ namespace UnityEngine
 			SendToAll("Update", true);
 			foreach (Coroutine l_coroutine in s_coroutines.ToArray())
 			{
-				if (!IsAlive(l_coroutine.m_owner))
+				if (!Object.IsAlive(l_coroutine.m_owner))
 					s_coroutines.Remove(l_coroutine);
 				else if (IsRunnable(l_coroutine.m_owner) && l_coroutine.IsReady())
 					l_coroutine.Step();
@@ -151,11 +151,6 @@ namespace UnityEngine
 			s_time += FRAME_TIME;
 		}
 
-		private static bool IsAlive(Object p_obj)
-		{
-			return Object.IsAlive(p_obj);
-		}
-
 		private static void ProcessDestroys()
 		{
 			while (s_pendingDestroy.Count > 0)
@@ -164,7 +159,7 @@ namespace UnityEngine
 				s_pendingDestroy.RemoveAt(0);
 				if (l_obj is GameObject)
 					DestroyObject((GameObject)l_obj);
-				else if (l_obj is Component && IsAlive(l_obj))
+				else if (l_obj is Component && Object.IsAlive(l_obj))
 					DestroyComponent((Component)l_obj);
 			}
 		}
