@@ -22,9 +22,10 @@ public static class EventManager
         e.ID            = p_eventID;
         e.data          = p_eventData;
 
-        // Throws NullReferenceException when no listener is registered; the caller name is passed
-        // as the event sender.
-        OnExternalHandler(p_callerName, e);            
+        // Nothing is sent when no listener is registered; the caller name is passed as the event
+        // sender.
+        if (OnExternalHandler != null)
+            OnExternalHandler(p_callerName, e);            
     }
     /*
      * Dispatch Simple Event Only
@@ -38,7 +39,8 @@ public static class EventManager
         // a null check.
         e.data          = string.Empty;
 
-        OnExternalHandler(p_callerName, e);            
+        if (OnExternalHandler != null)
+            OnExternalHandler(p_callerName, e);            
     }
     /*
      * Add custom function to EventManager

@@ -31,8 +31,8 @@ public class GameCore : MonoBehaviour
     public const string PATH_GENERIC_BUTTON_AUDIO_SOURCE = "audio/genericButton";
     public const string PATH_LEVEL_CLEARED_AUDIO_SOURCE = "audio/cleared";
     public const string PATH_LEVEL_FAILED_AUDIO_SOURCE = "audio/failed";
-    public const string PATH_DROP_MATCH_AUDIO_SOURCE = "audio/pick";
-    public const string PATH_PICK_MATCH_AUDIO_SOURCE = "audio/drop";
+    public const string PATH_DROP_MATCH_AUDIO_SOURCE = "audio/drop";
+    public const string PATH_PICK_MATCH_AUDIO_SOURCE = "audio/pick";
     public const string PATH_BGM_AUDIO_SOURCE = "audio/matchstickBgm";
     public const string ID_HINT = "hintids";
 
@@ -240,7 +240,7 @@ public class GameCore : MonoBehaviour
             break;
 
         case GameTriggerConstant.TRIGGER_RESOLVE:
-			if (!m_currentLevel.Equals(-1) || !m_currentLevel.Equals(-2))
+			if (!m_currentLevel.Equals(-1) && !m_currentLevel.Equals(-2))
             {
                 bool m_levelResult = false;
                 m_levelResult = CheckMoveSolution();
@@ -268,8 +268,8 @@ public class GameCore : MonoBehaviour
             break;
 		
 		case GameTriggerConstant.TRIGGER_MATCHSTICK_MOVED:
-            // Resolve fires only when the count reaches exactly 0, so the puzzle creator levels,
-            // which start at 999, do not resolve on their own here.
+            // Resolve fires only when the count reaches exactly 0. The puzzle creator levels start
+            // at 999, and TRIGGER_RESOLVE does not judge them.
             m_availableMove--;            
             if (m_availableMove == 0)
             {
@@ -528,12 +528,14 @@ public class GameCore : MonoBehaviour
         Destroy(m_gridContainer);
         Destroy(m_puzzleContainer);
 
-        m_availableMove = LevelIdConstant.LEVEL_PROPERTIES[LevelIdConstant.ID_LEVEL[m_currentLevel]].numMoves;
+        if (m_currentLevel >= 0)
+            m_availableMove = LevelIdConstant.LEVEL_PROPERTIES[LevelIdConstant.ID_LEVEL[m_currentLevel]].numMoves;
         m_solutionArrayCollection.Clear();
         m_matchStickData.Clear();
 
-        // Passes m_currentLevel + 1 because StartGamePlay subtracts one.
-        StartGamePlay(m_currentLevel + 1 , false);        
+        // A puzzle creator level (-1 or -2) is passed as it is; any other level passes
+        // m_currentLevel + 1 because StartGamePlay subtracts one.
+        StartGamePlay(m_currentLevel < 0 ? m_currentLevel : m_currentLevel + 1 , false);        
         m_crossMatchstick.transform.position = RecycledVector3(0, 8, 25);
     }
 

@@ -229,6 +229,7 @@ public class MatchControl : MonoBehaviour {
                     else if ( m_isMove == false && m_isAdd == false ) {
                         // start sparking effects
                         m_isStartSpark = (true);
+                        m_sparkDuration = 0f;
                         // Update parks the spark at (0, 0, 15) after one second. Destroy is
                         // deferred to the end of the frame, so currObj.name is still readable for
                         // the event below.
@@ -241,6 +242,7 @@ public class MatchControl : MonoBehaviour {
                     else {
                         // start sparking effects
                         m_isStartSpark = ( true );
+                        m_sparkDuration = 0f;
                         // Reached whenever m_isAdd is true, whatever m_isMove is.
                         m_sparksEffect.transform.position = RecycledVector3 ( hit.transform.position.x, hit.transform.position.y, hit.transform.position.z );
 
@@ -327,8 +329,8 @@ public class MatchControl : MonoBehaviour {
         
         // sparking effect ===============================
         if ( m_isStartSpark == true && m_isMove == false ) {
-            // The timer advances only while m_isMove is false. After one second the spark is
-            // parked and the timer restarts from zero.
+            // The timer advances only while m_isMove is false. Each burn restarts it; after one
+            // second the spark is parked and the timer restarts from zero.
             m_sparkDuration += Time.deltaTime;
             if ( m_sparkDuration >= 1f ) {
                 m_isStartSpark = false;

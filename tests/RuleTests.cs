@@ -47,6 +47,10 @@ public class RuleTests
 	[Fact]
 	public void EventManager_dispatch_reaches_every_listener_with_its_data()
 	{
+		// With no listener registered, a dispatch reaches nobody and does not throw.
+		EventManager.DispatchTriggerEvent("test", GameTriggerConstant.TRIGGER_GAME_PLAY, 7);
+		EventManager.DispatchTriggerEvent("test", GameTriggerConstant.TRIGGER_LEVEL_RESET);
+
 		List<string> l_seen = new List<string>();
 		EventHandler l_first = (p_caller, p_event) => l_seen.Add("first " + p_caller + " " + p_event.ID + " " + p_event.data);
 		EventHandler l_second = (p_caller, p_event) => l_seen.Add("second " + p_event.data);
