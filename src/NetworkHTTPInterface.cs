@@ -21,7 +21,8 @@ public class NetworkHTTPInterface : NetworkInterface
 		public WebRequest(MessageTypes p_msg, int p_gid, string p_to, string[] p_param)
 		{
 			// The request is one query parameter of '|'-separated pairs: f = function id, g = gid,
-			// d = device id, then each param as p, and p_to as the final p.
+			// d = device id, then each param as p, and p_to as the final p. Each value is
+			// URL-escaped.
 			if(Game.IS_RELEASED)
 				m_requestString = "http://203.0.113.10/gameweb/gameweb.php?p=";
 			else
@@ -35,15 +36,15 @@ public class NetworkHTTPInterface : NetworkInterface
 			
 			m_requestString	+= "f|"	+ m_funcId;
 			m_requestString += "|g|"+ m_gid;
-			m_requestString += "|d|"+ m_did;
+			m_requestString += "|d|"+ System.Uri.EscapeDataString(m_did);
 			if(m_params != null)
 			{
 				foreach(string d in m_params)
 				{
-					m_requestString += "|p|" + d;
+					m_requestString += "|p|" + System.Uri.EscapeDataString(d ?? string.Empty);
 				}
 			}			
-			m_requestString += "|p|" + m_to;
+			m_requestString += "|p|" + System.Uri.EscapeDataString(m_to ?? string.Empty);
 			
 			m_wwwObj = null;
 		}
@@ -72,7 +73,10 @@ public class NetworkHTTPInterface : NetworkInterface
 				if(m_wwwObj != null)
 				{
 					if(m_wwwObj.error != null)
+					{
+						m_wwwObj.Dispose();
 						m_wwwObj = new WWW(m_requestString);
+					}
 				}
 				
 				if(m_wwwObj == null)
@@ -91,7 +95,10 @@ public class NetworkHTTPInterface : NetworkInterface
 				if(m_wwwObj != null)
 				{
 					if(m_wwwObj.error != null)
+					{
+						m_wwwObj.Dispose();
 						m_wwwObj = new WWW(m_requestString);
+					}
 				}
 				
 				if(state < STATUS_INPROGRESS)

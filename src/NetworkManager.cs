@@ -19,7 +19,7 @@ public class NetworkManager : MonoBehaviour {
     private bool m_autoRequestsExecuted = false;
     /// <summary>
     /// Counts poll cycles since the last keep-alive reply; Update reinitializes once it passes 2
-    /// and OnKeepAlive resets it to 0.
+    /// and OnLogin and OnKeepAlive reset it to 0.
     /// </summary>
     private byte m_timeoutTrigger = 0;
 
@@ -205,6 +205,8 @@ public class NetworkManager : MonoBehaviour {
      */
     private void OnLogin(string[] p_param) {
         m_status[NetworkInterface.MessageTypes.Login] = STATUS_OK;
+        // The counter has been running before login, so the keep-alive timeout starts again here.
+        m_timeoutTrigger = 0;
 
         // A zero date makes the first GetEvents request ask for every event since year 1.
         m_lastEventDate = new DateTime(0);
@@ -427,6 +429,9 @@ public class NetworkManager : MonoBehaviour {
         m_timeoutTrigger = 0;
         m_shop = null;
         m_networkEvents.Clear();
+        foreach (var conn in m_players.Values) {
+            Destroy(conn.gameObject);
+        }
         m_players.Clear();
         // All status entries go back to NONE, including Login. Every auto request then stops until
         // Login is called again.
@@ -562,8 +567,8 @@ public class NetworkManager : MonoBehaviour {
             (m_status[NetworkInterface.MessageTypes.GetEvents] == STATUS_OK && m_roomId != -1)) {
             string date = m_lastEventDate.ToString("yyyy-MM-dd");
             string time = m_lastEventDate.ToString("HH:mm:ss");
-            // The space between date and time is sent already percent-encoded as "%20".
-            string theDate = date + "%20" + time;
+            // The network interface URL-escapes the space between date and time.
+            string theDate = date + " " + time;
             DeviceManager.GetInstance().GetNetworkInterface().sendRequest(NetworkInterface.MessageTypes.GetEvents, m_gid, "sys", new string[] {
                 theDate
             });
@@ -742,9 +747,8 @@ public class NetworkManager : MonoBehaviour {
             m_status[NetworkInterface.MessageTypes.GetShopItems] < STATUS_OK) {
             return null;
         }
-        // While the item status is OK a new Shop is built on every call, and each constructor adds
-        // another set of Tapjoy listeners.
-        if (m_shop == null || m_status[NetworkInterface.MessageTypes.GetShopItems] == STATUS_OK) {
+        // The shop built when the items arrived is kept, so its Tapjoy listeners are added once.
+        if (m_shop == null) {
             m_shop = new Shop(m_items);
         }
         return m_shop;

@@ -29,16 +29,18 @@ public class Notification
 	}
 	
 	/// <summary>
-	/// A new Java helper object is built on every call, bound to the current activity.
+	/// A new Java helper object is built on every call, bound to the current activity, and
+	/// released after the call.
 	/// </summary>
 	public void setDebugLevel(int p_level)
 	{
-		AndroidJavaObject lclsObj = 
+		using (AndroidJavaObject lclsObj = 
 			new AndroidJavaObject("com.teldetra.tools.notifications.PushNotification", new object[1]{
                 m_javaMainObj
-            });
-		
-		lclsObj.Call("setDebugLevel", p_level);
+            }))
+		{
+			lclsObj.Call("setDebugLevel", p_level);
+		}
 	}
 	
 	public void requestPush(string p_gameId)
@@ -61,13 +63,15 @@ public class Notification
 				if (Language1.CompareTo("zh") == 0) Language1 = Language1 + "_" + jo.Call<string>("getCountry");
 			}
 		}
-		AndroidJavaObject lclsObj = 
+		using (AndroidJavaObject lclsObj = 
 			new AndroidJavaObject("com.teldetra.tools.notifications.PushNotification", new object[1]{
                 m_javaMainObj
+            }))
+		{
+			// Arguments are device id, game id and language, in that order.
+			lclsObj.Call("requestPush", new object[3]{
+                SystemInfo.deviceUniqueIdentifier, p_gameId, Language1
             });
-		// Arguments are device id, game id and language, in that order.
-		lclsObj.Call("requestPush", new object[3]{
-            SystemInfo.deviceUniqueIdentifier, p_gameId, Language1
-        });
+		}
 	}
 }

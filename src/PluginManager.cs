@@ -5,13 +5,14 @@ public class PluginManager : MonoBehaviour
 	private static PluginManager m_instance = null;
 	
 	/// <summary>
-	/// m_instance is never assigned here, so every call builds a new plugin tree and returns null.
+	/// The plugin tree is built on the first call; later calls return the same instance.
 	/// </summary>
 	public static PluginManager GetInstance()
 	{
 		if( m_instance == null )
 		{
 			GameObject go = new GameObject("PluginsManager", typeof(PluginsManagerScript));
+			m_instance = go.AddComponent<PluginManager>();
 			
 			GameObject tjGo = new GameObject("TapjoyAndroidManager", typeof(TapjoyAndroidManager));
 			tjGo.transform.parent = go.transform;

@@ -153,7 +153,7 @@ public class ServerRequest : MonoBehaviour {
 		}
 		else
 		{
-			isNetAvailable=true;
+			isNetAvailable=false;
 		}
 		
 		return isNetAvailable;

@@ -64,6 +64,13 @@ namespace UnityEngine
 			Engine.Print("web", l_request + " -> " + (m_error ?? "\"" + m_text.Replace("\n", "\\n") + "\""));
 		}
 
+		/// <summary>
+		/// The request is over when the constructor returns, so nothing is left open to release.
+		/// </summary>
+		public void Dispose()
+		{
+		}
+
 		public bool isDone { get { return true; } }
 		public string error { get { return m_error; } }
 		public string text { get { return m_text; } }
