@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class LocalAndroidInterface : ControllerInterface
 {
-	private bool m_isDragging;
+	private System.Collections.Generic.List<int> m_draggingFingers = new System.Collections.Generic.List<int>();
 	private Vector2 m_prevCursorPos;
 	
 	private bool m_isKeyboardShown;
@@ -33,20 +33,20 @@ public class LocalAndroidInterface : ControllerInterface
 		{
 			if(touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved)
 			{
-				if(m_isDragging)
+				if(m_draggingFingers.Contains(touch.fingerId))
 				{
 					this.QueueEvent(ControllerInterface.EVENT_DRAGGED, this, touch.fingerId, touch.position);
 				}
 				else
 				{
 					this.QueueEvent(ControllerInterface.EVENT_PRESSED, this, touch.fingerId, touch.position);
-					m_isDragging = true;
+					m_draggingFingers.Add(touch.fingerId);
 				}
 			}
 			else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
 				this.QueueEvent(ControllerInterface.EVENT_RELEASED, this, touch.fingerId, touch.position);
-				m_isDragging = false;
+				m_draggingFingers.Remove(touch.fingerId);
 			}
 		}
 	}

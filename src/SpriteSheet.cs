@@ -44,10 +44,10 @@ public class SpriteSheet : MonoBehaviour
 		switch(m_wrapMode)
 		{
 			case WrapMode.Loop:
-			// Loop goes back to the start frame, using row = start / m_spritesPerCol, which gives
-			// the right row only when the grid is square.
+			// Loop goes back to the start frame: column = start % m_spritesPerRow, row = start /
+			// m_spritesPerRow.
 			m_currentFrame.x = m_animationStartFrame % m_spritesPerRow;
-			m_currentFrame.y = m_animationStartFrame / m_spritesPerCol;
+			m_currentFrame.y = m_animationStartFrame / m_spritesPerRow;
 			break;
 			
 		case WrapMode.Once:
@@ -78,21 +78,21 @@ public class SpriteSheet : MonoBehaviour
 		int x = p_x + 1;
 		int y = p_y + 1;
 		
-		// The width and height are divided as integers, so a texture that does not split evenly
-		// leaves a few pixels out of each frame.
-		float spriteWidth = m_spriteMaterial.mainTexture.width / m_spritesPerRow;
-		float spriteHeight = m_spriteMaterial.mainTexture.height / m_spritesPerCol;
+		// The width and height are divided as floats, so a texture that does not split evenly
+		// still gives frames that meet.
+		float spriteWidth = (float)m_spriteMaterial.mainTexture.width / m_spritesPerRow;
+		float spriteHeight = (float)m_spriteMaterial.mainTexture.height / m_spritesPerCol;
 		
-		m_spriteTR.x = spriteWidth * p_x / m_spriteMaterial.mainTexture.width;
+		m_spriteTR.x = spriteWidth * x / m_spriteMaterial.mainTexture.width;
 		m_spriteTR.y = 1 - spriteHeight * p_y / m_spriteMaterial.mainTexture.height;
 		
-		m_spriteTL.x = spriteWidth * x / m_spriteMaterial.mainTexture.width;
+		m_spriteTL.x = spriteWidth * p_x / m_spriteMaterial.mainTexture.width;
 		m_spriteTL.y = 1 - spriteHeight * p_y / m_spriteMaterial.mainTexture.height;
 		
-		m_spriteBR.x = spriteWidth * p_x / m_spriteMaterial.mainTexture.width;
+		m_spriteBR.x = spriteWidth * x / m_spriteMaterial.mainTexture.width;
 		m_spriteBR.y = 1 - spriteHeight * y / m_spriteMaterial.mainTexture.height;
 		
-		m_spriteBL.x = spriteWidth * x / m_spriteMaterial.mainTexture.width;
+		m_spriteBL.x = spriteWidth * p_x / m_spriteMaterial.mainTexture.width;
 		m_spriteBL.y = 1 - spriteHeight * y / m_spriteMaterial.mainTexture.height;
 		
 		m_quad.uv = new Vector2[]{ m_spriteBL, m_spriteTL, m_spriteTR, m_spriteBR };
@@ -192,19 +192,19 @@ public class SpriteSheet : MonoBehaviour
 				
 				++m_currentFrame.x;
 				
-				// The column wraps only after going past m_spritesPerRow, so it briefly takes the
-				// value m_spritesPerRow.
-				if(m_currentFrame.x > m_spritesPerRow)
+				// The column wraps to the next row once it reaches m_spritesPerRow.
+				if(m_currentFrame.x >= m_spritesPerRow)
 				{
 					m_currentFrame.x = 0;
 					++m_currentFrame.y;
 				}
 				
-				// The end check uses index = y * m_spritesPerCol + x - 1 and then steps x back by
-				// one.
-				if((m_currentFrame.y * m_spritesPerCol + m_currentFrame.x - 1) >= m_animationEndFrame)
+				// The end check uses the index of the frame before, y * m_spritesPerRow + x - 1,
+				// and then steps back to the end frame.
+				if((m_currentFrame.y * m_spritesPerRow + m_currentFrame.x - 1) >= m_animationEndFrame)
 				{
-					--m_currentFrame.x;
+					m_currentFrame.x = m_animationEndFrame % m_spritesPerRow;
+					m_currentFrame.y = m_animationEndFrame / m_spritesPerRow;
 					
 					doEndAnimation();
 				}
@@ -260,7 +260,7 @@ public class SpriteSheet : MonoBehaviour
 		else
 		{
 			m_currentFrame.x = m_animationStartFrame % m_spritesPerRow;
-			m_currentFrame.y = m_animationStartFrame / m_spritesPerCol;
+			m_currentFrame.y = m_animationStartFrame / m_spritesPerRow;
 		}
 		
 		m_isPlaying = true;

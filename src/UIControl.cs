@@ -71,10 +71,11 @@ public abstract partial class UIControl : MonoBehaviour
 		
 		
 		//children can also have meshes or labels. Just check them too then
+		//(the search also returns the control's own mesh, which is handled above)
 		MeshFilter[] allmf = this.GetComponentsInChildren<MeshFilter>();
 		foreach(MeshFilter eachmf in allmf)
 		{
-			if(!eachmf.gameObject.active){ continue; }
+			if(!eachmf.gameObject.active || eachmf == mf){ continue; }
 			
 			GetMesh2DRect(eachmf, out tl, out br);
 		    if (tl.x < lastFoundTL.x)
@@ -227,12 +228,12 @@ public abstract partial class UIControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Unregisters only while enabled and not quitting. The key "parentName/name" must match the
+    /// Unregisters, enabled or not, unless quitting. The key "parentName/name" must match the
     /// one used in Start and Update.
     /// </summary>
     protected virtual void OnDestroy()
     {
-        if (!m_isShuttingDown && enabled)
+        if (!m_isShuttingDown)
         {
             Game.GetUIManager().controls.Remove(this.transform.parent.name + "/" + this.name);
 	        Debug.Log("Destroying object: " + this.name + " m_isShuttingDown: " + m_isShuttingDown);

@@ -15,13 +15,14 @@ public class UILabel : UIControl
     
 	protected override void Awake()
 	{
-		// Replaces the base Awake without calling it, so this is the only interval set.
+		// Replaces the base Awake without calling it, so this is the only interval set. The style
+		// exists from here on, so font, colour and alignment can be set before Start.
 		m_checkIntervalTime = 0.1f;
+		m_style = new GUIStyle();
 	}
     protected override void Start()
     {
         base.Start();
-        m_style = new GUIStyle();
 		// Font names get a "_HI" or "_LO" suffix by screen size; with no localization
 		// implementation the style keeps a null font.
 		m_style.font = LocalizationManager.GetInstance() != null ? LocalizationManager.GetInstance().getFont(m_font + (isHiRes ? "_HI" : "_LO")) : null;
@@ -102,15 +103,19 @@ public class UILabel : UIControl
                     }
                     break;
                 case TouchPhase.Ended:
-                    m_swipeTime = Time.time - m_startTime;
-
-                    m_swipeDist = (t.position - m_startPos).magnitude;
-
-                    // A release counts as a swipe only if the finger travelled over 80 pixels in
-                    // more than 5 ms; its sign sets the momentum direction.
-                    if (m_swipeTime > 0.005f && m_swipeDist > 80)
+                    // Only a touch that began on the label can swipe it.
+                    if (m_touchDown)
                     {
-                        m_swipeDirection = Mathf.Sign((t.position - m_startPos).y);
+                        m_swipeTime = Time.time - m_startTime;
+
+                        m_swipeDist = (t.position - m_startPos).magnitude;
+
+                        // A release counts as a swipe only if the finger travelled over 80 pixels
+                        // in more than 5 ms; its sign sets the momentum direction.
+                        if (m_swipeTime > 0.005f && m_swipeDist > 80)
+                        {
+                            m_swipeDirection = Mathf.Sign((t.position - m_startPos).y);
+                        }
                     }
                     m_touchDown = false;
                     break;
@@ -142,7 +147,7 @@ public class UILabel : UIControl
 
     protected void OnGUI()
     {
-        if (m_drawUI)
+        if (m_drawUI && m_isVisible)
         {
             GUILayout.BeginArea(correctedRect);
             m_scrollPos = GUILayout.BeginScrollView(m_scrollPos, GUILayout.Width(correctedRect.width), GUILayout.Height(correctedRect.height));
@@ -185,9 +190,10 @@ public class UILabel : UIControl
         get { return m_font; }
         set
         {
-            // Stores the suffixed name, so reading font back returns it with "_HI" or "_LO".
-            this.m_font = (isHiRes ? value + "_HI" : value + "_LO");
-			this.m_style.font = LocalizationManager.GetInstance() != null ? LocalizationManager.GetInstance().getFont(this.m_font) : null;
+            // Stores the plain name; the "_HI" or "_LO" suffix is added when the font is loaded,
+            // here and in Start.
+            this.m_font = value;
+			this.m_style.font = LocalizationManager.GetInstance() != null ? LocalizationManager.GetInstance().getFont(this.m_font + (isHiRes ? "_HI" : "_LO")) : null;
         }
     }
 

@@ -86,13 +86,14 @@ public sealed class UIManager : UnityEngine.MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Registered groups, controls and pending events are dropped on every scene load, so controls
-	/// from the new scene must register again.
+	/// Registered groups, controls and pending events, this frame's and the next's, are dropped on
+	/// every scene load, so controls from the new scene must register again.
 	/// </summary>
 	private void OnLevelWasLoaded(System.Int32 level){
 		if (m_groups != null){m_groups.Clear();}
 		if (m_controls != null){m_controls.Clear();}
 		if (m_events != null){m_events.Clear();}
+		if (m_nextEvents != null){m_nextEvents.Clear();}
 	}
 	private void Awake(){
 		m_groups = new System.Collections.Generic.Dictionary<System.String, UIGroup>();

@@ -1,6 +1,7 @@
 public class UISlider : UIControl {
 	private System.Single m_elapsedTime;
 	private UnityEngine.Vector2 m_prevMousePos;
+	private UnityEngine.Vector2 m_pressMousePos;
 	
 	/// <summary>
 	/// The press time and position are kept so that a release can recognise a tap.
@@ -9,6 +10,7 @@ public class UISlider : UIControl {
 		base.OnPress(p_event);
 		System.Object[] _p = p_event.param as System.Object[];
 		m_prevMousePos = (UnityEngine.Vector2)_p[1];
+		m_pressMousePos = m_prevMousePos;
 		m_elapsedTime = UnityEngine.Time.time;
 	}
 	protected override void OnRelease(UIControl.ControlEvent p_event){
@@ -16,8 +18,8 @@ public class UISlider : UIControl {
 		System.Object[] _p = p_event.param as System.Object[];
 		System.Single _curTime = UnityEngine.Time.time;
 		UnityEngine.Vector2 _pos = (UnityEngine.Vector2)_p[1];
-		UnityEngine.Vector2 _mouseDelta = _pos - m_prevMousePos;
-		// A click needs a release within 0.2 seconds and no movement at all; any drag delta
+		UnityEngine.Vector2 _mouseDelta = _pos - m_pressMousePos;
+		// A click needs a release within 0.2 seconds at the press position; a drag away from it
 		// suppresses it.
 		if (_curTime - m_elapsedTime < .2f && _mouseDelta.x == 0 && _mouseDelta.y == 0){
 			Game.GetUIManager().QueueEvent(new UIEvent("click", this.lastTriggeringController, this.lastTouchId, new System.Object[]{this.name,_pos}));

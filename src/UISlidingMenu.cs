@@ -30,7 +30,7 @@ public class UISlidingMenu : UIControl {
 	/// m_hasAnimated lets one gesture start at most one slide animation.
 	/// </summary>
 	protected override void OnDrag(UIControl.ControlEvent p_event){
-		base.OnRelease(p_event);
+		base.OnDrag(p_event);
 		if (m_hasAnimated){return;}
 		UnityEngine.Vector2 _mousePos = (UnityEngine.Vector2)((System.Object[])p_event.param)[1];
 		if (_mousePos.x - m_startPos.x > 50){
