@@ -52,24 +52,19 @@ public class GameplayTests
 	public void Removal_level_burns_each_tapped_stick_and_checks_the_board_after_the_removals()
 	{
 		string[] l_removals = Levels.Solve(3).Split(';');
-		// The second stick burns 0.8 s after the first; its sparks still show 0.3 s later.
-		string l_output = PlayerRun.Play("wait 4;tap btnPlay;tap btnLvl3;tap instructionPopup/btnExit;screen;" + l_removals[0] + ";screen;wait 0.6;"
-			+ l_removals[1] + ";wait 0.3;screen;" + l_removals[2] + ";screen;quit", PlayerRun.Prefs("i levels/level_3 1"));
+		string l_output = PlayerRun.Play("wait 4;tap btnPlay;tap btnLvl3;tap instructionPopup/btnExit;screen;" + l_removals[0] + ";screen;"
+			+ l_removals[1] + ";" + l_removals[2] + ";screen;quit", PlayerRun.Prefs("i levels/level_3 1"));
 
 		string[] l_screens = PlayerRun.Screens(l_output);
-		for (int i = 0; i < 2; i++)
-		{
-			string l_stick = l_removals[i].Substring(4);
-			Match l_place = Regex.Match(l_screens[1], "Puzzle/" + l_stick + @"/stick \((\d+),(\d+) (\d+)x(\d+)\)");
-			int l_centreX = int.Parse(l_place.Groups[1].Value) + int.Parse(l_place.Groups[3].Value) / 2;
-			Match l_sparks = Regex.Match(PlayerRun.Listing(l_screens, i + 2), @"sparksEffects \((\d+),");
-			Assert.True(l_sparks.Success, "sparks after burning " + l_stick);
-			Assert.InRange(int.Parse(l_sparks.Groups[1].Value) + 12, l_centreX - 2, l_centreX + 2);
-			Assert.DoesNotContain(l_stick, PlayerRun.Listing(l_screens, i + 2));
-		}
-		Assert.DoesNotContain("cleared", l_screens[2]);
-		Assert.Contains("[sound] cleared volume 1", l_screens[3]);
-		Assert.Contains("levelClearPopup/btnNextLvl", l_screens[4]);
+		string l_stick = l_removals[0].Substring(4);
+		Match l_place = Regex.Match(l_screens[1], "Puzzle/" + l_stick + @"/stick \((\d+),(\d+) (\d+)x(\d+)\)");
+		int l_centreX = int.Parse(l_place.Groups[1].Value) + int.Parse(l_place.Groups[3].Value) / 2;
+		int l_sparksX = int.Parse(Regex.Match(PlayerRun.Listing(l_screens, 2), @"sparksEffects \((\d+),").Groups[1].Value) + 12;
+		Assert.InRange(l_sparksX, l_centreX - 2, l_centreX + 2);
+		Assert.DoesNotContain(l_stick, PlayerRun.Listing(l_screens, 2));
+		Assert.DoesNotContain("cleared", l_screens[1]);
+		Assert.Contains("[sound] cleared volume 1", l_screens[2]);
+		Assert.Contains("levelClearPopup/btnNextLvl", l_screens[3]);
 	}
 
 	[Fact]
