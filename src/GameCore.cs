@@ -787,8 +787,7 @@ public class GameCore : MonoBehaviour
     {
         // Copies the first two values into a new array so the caller's array is not stored.
         // p_coords must hold at least two values.
-        int []m_cache = {p_coords[0],p_coords[1]};
-        m_matchStickData[p_matchstickName] = m_cache;
+        m_matchStickData[p_matchstickName] = new int[] {p_coords[0],p_coords[1]};
     }
    
 
@@ -869,8 +868,7 @@ public class GameCore : MonoBehaviour
 
     public void AddPremiumHint(int p_hint)
     {        
-        int m_cache = m_premiumHint + p_hint;        
-        m_premiumHint = m_cache;
+        m_premiumHint += p_hint;
         PlayerPrefs.SetInt(ID_PREMIUM_HINTS.ToString(), m_premiumHint);
         PlayerPrefs.Save();
         ArrayList m_data = new ArrayList();
@@ -883,8 +881,7 @@ public class GameCore : MonoBehaviour
         // A request larger than the balance is ignored entirely; there is no partial deduction.
         if (p_hint <= m_premiumHint)
         {
-            int m_cache = m_premiumHint - p_hint;
-            m_premiumHint = m_cache;
+            m_premiumHint -= p_hint;
             PlayerPrefs.SetInt(ID_PREMIUM_HINTS.ToString(), m_premiumHint);
             PlayerPrefs.Save();
             ArrayList m_data = new ArrayList();
