@@ -561,11 +561,11 @@ public class GameCore : MonoBehaviour
         // by x and y only, and the dictionary keys are ignored.
         bool m_result = false;
         int m_solutionCtr = 0;
-        int m_solutionHash = 0;
+        int m_solutionStickCount = 0;
 
         foreach (KeyValuePair<string, Dictionary<string,int[]>> pair in m_solutionArrayCollection)
         {            
-            m_solutionHash = pair.Value.Count;
+            m_solutionStickCount = pair.Value.Count;
             foreach (KeyValuePair<string, int[]> pair2 in pair.Value)
             {
                 foreach (KeyValuePair<string, int[]> pair3 in m_matchStickData)
@@ -583,7 +583,7 @@ public class GameCore : MonoBehaviour
                 }
             }
             //when matchsticks availablity is equal to the solution data this returns true otherwise it returns false
-            if (m_solutionCtr == m_solutionHash && m_solutionCtr != 0 && m_solutionHash !=0)
+            if (m_solutionCtr == m_solutionStickCount && m_solutionCtr != 0 && m_solutionStickCount !=0)
             {
                 // A solution passes only when its count equals its stick count and is above zero,
                 // so an empty solution never passes. Once any solution passes, the result stays
@@ -593,7 +593,7 @@ public class GameCore : MonoBehaviour
             else
             {
                 m_solutionCtr = 0;
-                m_solutionHash = 0;
+                m_solutionStickCount = 0;
             }
         }
         return m_result;
