@@ -257,8 +257,8 @@ public class GameCore : MonoBehaviour
             break;
 
         case GameTriggerConstant.TRIGGER_MATCHDATA:
-            Dictionary<string, int[]> p_matchData = p_eventData.data as Dictionary<string, int[]>;
-            foreach (KeyValuePair<string, int[]> pair in p_matchData)
+            Dictionary<string, int[]> m_matchData = p_eventData.data as Dictionary<string, int[]>;
+            foreach (KeyValuePair<string, int[]> pair in m_matchData)
             {
                 // Clones each coordinate array so later edits by the sender do not change the
                 // stored positions. Entries are merged, so names missing from the incoming data
@@ -356,15 +356,15 @@ public class GameCore : MonoBehaviour
 
 
         case GameTriggerConstant.TRIGGER_SERVER_FEEDBACK:
-            Dictionary<int, int> p_itemCollection = p_eventData.data as Dictionary<int, int>;
-            foreach (KeyValuePair<int, int> p_pair in p_itemCollection)
+            Dictionary<int, int> m_itemCollection = p_eventData.data as Dictionary<int, int>;
+            foreach (KeyValuePair<int, int> pair in m_itemCollection)
             {
-                if (p_pair.Key == ID_PREMIUM_HINTS)
+                if (pair.Key == ID_PREMIUM_HINTS)
                 {
                     
                     // Only the premium hint entry is stored, under the key
                     // ID_PREMIUM_HINTS.ToString(), and the server value replaces the local one.
-                    PlayerPrefs.SetInt((p_pair.Key.ToString()), p_pair.Value);
+                    PlayerPrefs.SetInt((pair.Key.ToString()), pair.Value);
                 }
             }
             // Reloads even if the reply lacks the entry; a missing key reads as 0.
