@@ -82,8 +82,8 @@ public class GameCore : MonoBehaviour
     void Awake()
 	{
 		GameHall.GetInstance ();
-		GameHall.setDebugLevel (0);
-		GameHall.setGameId (32300);
+		GameHall.setDebugLevel (GameHall.DEBUGLVL_RELEASE);
+		GameHall.setGameId (GameCoreWrapper.GAME_ID);
         //reseting the database stats to zero only once - on first run
         if (PlayerPrefs.GetInt(ID_FIRST_RUN_DATA).Equals(0))
         {
@@ -107,7 +107,7 @@ public class GameCore : MonoBehaviour
       
         AdManager adManager = NetworkManager.GetInstance().GetAdManager();
         adManager.DisplayAds();
-        adManager.ChangeAdsPos(48);
+        adManager.ChangeAdsPos(AdManager.TOP);
 
         DownloadRateCounter();
 
@@ -307,7 +307,7 @@ public class GameCore : MonoBehaviour
                     if (BonusHintHandler.AddBonusHint(false, m_isHintUsed))
                     {
                         m_aquiredHint += 1;
-                        Achievements.UpdateAchievement(10);
+                        Achievements.UpdateAchievement(Achievements.THE_GIFTED);
                         PlayerPrefs.SetInt(ID_HINT, m_aquiredHint);
                         PlayerPrefs.Save();
                         m_isHintRewarded = true;
