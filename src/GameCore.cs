@@ -279,7 +279,7 @@ public class GameCore : MonoBehaviour
         case GameTriggerConstant.TRIGGER_NEXT_LEVEL:
             m_isHintUsed = false;
             // Goes on only if the next level is unlocked (1) or cleared (2).
-            if (GetLevelStatus(m_currentLevel + 2) == 1 || GetLevelStatus(m_currentLevel + 2) == 2)
+            if (GetLevelStatus(m_currentLevel + 2) == GameCoreWrapper.LEVEL_STATS_OPEN || GetLevelStatus(m_currentLevel + 2) == GameCoreWrapper.LEVEL_STATS_FINISHED)
             {
                 EndGamePlay();
                 // m_currentLevel + 1 is the 1-based level just finished, so finishing the last
@@ -298,7 +298,7 @@ public class GameCore : MonoBehaviour
                 // GetLevelStatus takes a 1-based level, so m_currentLevel + 1 is the level just
                 // played and m_currentLevel + 2 is the next one. Replaying a level that is already
                 // cleared (status 2) earns no bonus hint.
-                if (GetLevelStatus(m_currentLevel + 1) != 2)
+                if (GetLevelStatus(m_currentLevel + 1) != GameCoreWrapper.LEVEL_STATS_FINISHED)
                 {
                     if (m_isHintUsed)
                     {
@@ -318,14 +318,14 @@ public class GameCore : MonoBehaviour
                 // Status values used here are 0 locked, 1 unlocked and 2 cleared. The bonus check
                 // above has to run before this line, because once the current level is set to 2
                 // that check would always skip it.
-                if (GetLevelStatus(m_currentLevel + 1) == 1)
-                    SetLevelStatus(m_currentLevel + 1, 2);
+                if (GetLevelStatus(m_currentLevel + 1) == GameCoreWrapper.LEVEL_STATS_OPEN)
+                    SetLevelStatus(m_currentLevel + 1, GameCoreWrapper.LEVEL_STATS_FINISHED);
 
                 // Unlocks the next level only if it is still locked, so a cleared next level is
                 // not set back to 1. Past MAX_LEVEL, GetLevelStatus returns 0 and SetLevelStatus
                 // ignores the id.
-                if (GetLevelStatus(m_currentLevel + 2) == 0)
-                    SetLevelStatus(m_currentLevel + 2, 1);
+                if (GetLevelStatus(m_currentLevel + 2) == GameCoreWrapper.LEVEL_STATS_LOCKED)
+                    SetLevelStatus(m_currentLevel + 2, GameCoreWrapper.LEVEL_STATS_OPEN);
 
                 PlayLevelCleared();
                 Achievements.UpdateSolvedCtr();
@@ -459,9 +459,9 @@ public class GameCore : MonoBehaviour
     void ReadyLevelStatus()
     {
         //set the first level to be available
-        if (PlayerPrefs.GetInt(LevelIdConstant.ID_LEVEL[0]) == 0)
+        if (PlayerPrefs.GetInt(LevelIdConstant.ID_LEVEL[0]) == GameCoreWrapper.LEVEL_STATS_LOCKED)
         {
-            PlayerPrefs.SetInt(LevelIdConstant.ID_LEVEL[0], 1);
+            PlayerPrefs.SetInt(LevelIdConstant.ID_LEVEL[0], GameCoreWrapper.LEVEL_STATS_OPEN);
         }
         //load all the level stats from the database and cache it
         for (int i = 0; i < LevelIdConstant.ID_LEVEL.Length; i++)
@@ -678,11 +678,11 @@ public class GameCore : MonoBehaviour
         {
             if (p_level == 0)
             {
-                return 1;
+                return GameCoreWrapper.LEVEL_STATS_OPEN;
             }
             return m_levelStats[LevelIdConstant.ID_LEVEL[p_level-1]];
         }
-        return 0;
+        return GameCoreWrapper.LEVEL_STATS_LOCKED;
     }
 
     public void SetLevelStatus(int p_levelID, int p_levelStatus)
