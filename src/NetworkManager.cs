@@ -197,8 +197,7 @@ public class NetworkManager : MonoBehaviour {
     private NetworkConnection CreatePlayerInstance(string p_deviceId) {
         GameObject go = new GameObject(p_deviceId);
         go.transform.parent = transform;
-        NetworkConnection con = go.AddComponent<NetworkConnection>();
-        return con;
+        return go.AddComponent<NetworkConnection>();
     }
     /*
      *	NETWORK REQUEST CALLBACKS
