@@ -105,10 +105,10 @@ public class AdManager
 	/// </summary>
 	public static string GetAppVersion()
 	{
-		AndroidJavaClass	m_javaClss	= new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject	m_javaObjj	= m_javaClss.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaClass	javaCls	= new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject	javaObj	= javaCls.GetStatic<AndroidJavaObject>("currentActivity");
 		
-        return(m_javaObjj.Call<string>("getVersion"));
+        return(javaObj.Call<string>("getVersion"));
 	}
 
 	public void DisplayAds()
