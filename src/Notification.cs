@@ -46,21 +46,20 @@ public class Notification
 	public void requestPush(string p_gameId)
 	{
 		//Notification support only for android
-		string Language = string.Empty;
 		// In the editor there is no Android runtime, so the request is skipped before any Java
 		// call.
 		if(Application.isEditor) return;
 	
 		// get language
-		string Language1 = null;
+		string language = null;
 		using (AndroidJavaClass jc = new AndroidJavaClass("java.util.Locale"))
 		{
 			using (AndroidJavaObject jo = jc.CallStatic<AndroidJavaObject>("getDefault"))
 			{
-				Language1 = jo.Call<string>("getLanguage");
+				language = jo.Call<string>("getLanguage");
 				// Chinese adds the country code, for example "zh_CN" or "zh_TW"; other languages
 				// send only the language code such as "en".
-				if (Language1.CompareTo("zh") == 0) Language1 = Language1 + "_" + jo.Call<string>("getCountry");
+				if (language.CompareTo("zh") == 0) language = language + "_" + jo.Call<string>("getCountry");
 			}
 		}
 		using (AndroidJavaObject lclsObj = 
@@ -70,7 +69,7 @@ public class Notification
 		{
 			// Arguments are device id, game id and language, in that order.
 			lclsObj.Call("requestPush", new object[3]{
-                SystemInfo.deviceUniqueIdentifier, p_gameId, Language1
+                SystemInfo.deviceUniqueIdentifier, p_gameId, language
             });
 		}
 	}
