@@ -17,8 +17,8 @@ public class PluginManager : MonoBehaviour
 			GameObject tjGo = new GameObject("TapjoyAndroidManager", typeof(TapjoyAndroidManager));
 			tjGo.transform.parent = go.transform;
 			
-			GameObject rmGo = new GameObject("EtceteraAndroidManager", typeof(EtceteraAndroidManager) );
-			rmGo.transform.parent = go.transform;
+			GameObject etceteraGo = new GameObject("EtceteraAndroidManager", typeof(EtceteraAndroidManager) );
+			etceteraGo.transform.parent = go.transform;
 			
 			GameObject p = GameObject.Find("_Game");
 			if(p == null)
