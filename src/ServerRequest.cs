@@ -56,7 +56,7 @@ public class ServerRequest : MonoBehaviour {
 				{
 					m_isDownloaderReady = false;
 					Dictionary<int, int> _serverData = new Dictionary<int, int>();
-					_serverData.Add(12321, PlayerPrefs.GetInt(12321.ToString()));
+					_serverData.Add(GameCore.ID_PREMIUM_HINTS, PlayerPrefs.GetInt(GameCore.ID_PREMIUM_HINTS.ToString()));
 					//notify the object that request is done.
 					EventManager.DispatchTriggerEvent(this.ToString(), GameTriggerConstant.TRIGGER_SERVER_FEEDBACK,_serverData);
 				}
@@ -67,7 +67,7 @@ public class ServerRequest : MonoBehaviour {
 				{
 					m_isDownloaderReady = false;
 					Dictionary<int, int> _serverData = new Dictionary<int, int>();
-					_serverData.Add(12321, PlayerPrefs.GetInt(12321.ToString()));
+					_serverData.Add(GameCore.ID_PREMIUM_HINTS, PlayerPrefs.GetInt(GameCore.ID_PREMIUM_HINTS.ToString()));
 					//notify the object that request is done.
 					EventManager.DispatchTriggerEvent(this.ToString(), GameTriggerConstant.TRIGGER_SERVER_FEEDBACK,_serverData);
 				}
