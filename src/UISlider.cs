@@ -1,5 +1,5 @@
 public class UISlider : UIControl {
-	private System.Single m_elapsedTime;
+	private System.Single m_pressTime;
 	private UnityEngine.Vector2 m_prevMousePos;
 	private UnityEngine.Vector2 m_pressMousePos;
 	
@@ -11,7 +11,7 @@ public class UISlider : UIControl {
 		System.Object[] _p = p_event.param as System.Object[];
 		m_prevMousePos = (UnityEngine.Vector2)_p[1];
 		m_pressMousePos = m_prevMousePos;
-		m_elapsedTime = UnityEngine.Time.time;
+		m_pressTime = UnityEngine.Time.time;
 	}
 	protected override void OnRelease(UIControl.ControlEvent p_event){
 		base.OnRelease(p_event);
@@ -21,7 +21,7 @@ public class UISlider : UIControl {
 		UnityEngine.Vector2 _mouseDelta = _pos - m_pressMousePos;
 		// A click needs a release within 0.2 seconds at the press position; a drag away from it
 		// suppresses it.
-		if (_curTime - m_elapsedTime < .2f && _mouseDelta.x == 0 && _mouseDelta.y == 0){
+		if (_curTime - m_pressTime < .2f && _mouseDelta.x == 0 && _mouseDelta.y == 0){
 			Game.GetUIManager().QueueEvent(new UIEvent("click", this.lastTriggeringController, this.lastTouchId, new System.Object[]{this.name,_pos}));
 		}
 	}
