@@ -46,7 +46,7 @@ public class UIButton : UIControl
         {
 	        // Restores the normal texture once the last recorded event is 0, so a stale hit
 	        // texture does not remain.
-	        if (this.lastStatus == 0 && this.Display != this.normalState)
+	        if (this.lastStatus == UIManager.EVENT_NONE && this.Display != this.normalState)
 	        {
 	            this.Display = this.normalState;
 	        }

@@ -21,15 +21,15 @@ public abstract partial class UIControl : MonoBehaviour
     /// </summary>
     private void ExecuteEvent(ControlEvent p_event)
     {
-        if (p_event.eventId == 1)
+        if (p_event.eventId == UIManager.EVENT_PRESSED)
         {
             this.OnPress(p_event);
         }
-        else if (p_event.eventId == 2)
+        else if (p_event.eventId == UIManager.EVENT_RELEASED)
         {
             this.OnRelease(p_event);
         }
-        else if (p_event.eventId == 3)
+        else if (p_event.eventId == UIManager.EVENT_DRAGGED)
         {
             this.OnDrag(p_event);
         }
@@ -257,7 +257,7 @@ public abstract partial class UIControl : MonoBehaviour
             Game.GetUIManager().controls.Add(this.transform.parent.name + "/" + this.name, this);
 
         // Initial status 2 matches the release event id, so a new control reads as not pressed.
-        m_lastStatus = 2;
+        m_lastStatus = UIManager.EVENT_RELEASED;
 
 		m_checkInterval = m_checkIntervalTime;
 
