@@ -49,29 +49,29 @@ public class AchievementGuiState : StateMachine.State
 	}
 
     /// <summary>
-    /// Shows the slots j..k inclusive for the current page: page 1 shows 0..5 (six slots), page 2
-    /// shows 6..10 (five slots).
+    /// Shows the slots l_first..l_last inclusive for the current page: page 1 shows 0..5 (six
+    /// slots), page 2 shows 6..10 (five slots).
     /// </summary>
     private void SetAchievementIcon()
     {
         int i = 0;
-        int j = 0;
-        int k = 0;
+        int l_first = 0;
+        int l_last = 0;
 
-		// If achievementGroup is neither page, j and k both stay 0, so only slot 0 is shown and
-		// the page buttons keep their previous visibility.
+		// If achievementGroup is neither page, l_first and l_last both stay 0, so only slot 0 is
+		// shown and the page buttons keep their previous visibility.
 		if (achievementGroup == ACHIEVE_GROUP1) 
 		{
 			
-			j = 0;
-			k = 5;
+			l_first = 0;
+			l_last = 5;
             ((UIButton)UIManager.GetInstance().controls["AchievementsUi/btnPrevSet"]).visible = false;
             ((UIButton)UIManager.GetInstance().controls["AchievementsUi/btnNextSet"]).visible = true;
 		} 
         else if (achievementGroup == ACHIEVE_GROUP2) 
 		{
-			j = 6;
-            k = 10;
+			l_first = 6;
+            l_last = 10;
             ((UIButton)UIManager.GetInstance().controls["AchievementsUi/btnPrevSet"]).visible = true;
             ((UIButton)UIManager.GetInstance().controls["AchievementsUi/btnNextSet"]).visible = false;
 		} 
@@ -83,9 +83,9 @@ public class AchievementGuiState : StateMachine.State
             ((UILabel)UIManager.GetInstance().controls["AchievementsUi/achieveDesc" + i]).enabled = false;    
 		}
 
-        // Both bounds are inclusive, so k must be below MAX_ACHIEVEMENT and below the lengths of
-        // the text, description and icon arrays.
-        for (i = j; i <= k; ++i)
+        // Both bounds are inclusive, so l_last must be below MAX_ACHIEVEMENT and below the lengths
+        // of the text, description and icon arrays.
+        for (i = l_first; i <= l_last; ++i)
         {
 			((UILabel)UIManager.GetInstance().controls["AchievementsUi/achieveLbl" + i]).enabled = true;
 			((UILabel)UIManager.GetInstance().controls["AchievementsUi/achieveDesc" + i]).enabled = true;

@@ -133,38 +133,38 @@ public class LevelSelectGuiState : StateMachine.State
 	{
 		if (( guiManager.mainGuiEvent != null ))
 		{
-			object[] p_parameter = guiManager.mainGuiEvent.param as object[];
+			object[] l_params = guiManager.mainGuiEvent.param as object[];
 			if (guiManager.mainGuiEvent.eventId == "click")
 			{
-				if (( p_parameter[0] + "" == "btnBackToMain"))
+				if (( l_params[0] + "" == "btnBackToMain"))
 				{
 					//back to main menu
 					guiManager.SetGuiState("gui_main_menu");
 				}
-                else if (p_parameter[0] + "" == "btnNextSet")
+                else if (l_params[0] + "" == "btnNextSet")
                 {
                     // Only levelGroup changes here; the rebuild that follows shows the other page.
                     levelGroup = LEVEL_GROUP2;
                     SetLevelIcon();
                 }
-                else if (p_parameter[0] + "" == "btnPrevSet")
+                else if (l_params[0] + "" == "btnPrevSet")
                 {
                     levelGroup = LEVEL_GROUP1;
                     SetLevelIcon();
                 }
-                else if (p_parameter[0] + "" == "btnLvlCreator1")
+                else if (l_params[0] + "" == "btnLvlCreator1")
                 {
                     guiManager.SetGuiState("gui_level_creator");
                     EventManager.DispatchTriggerEvent(this.ToString(), GameTriggerConstant.TRIGGER_PUZZLE_CREATOR1);
                 }
-                else if (p_parameter[0] + "" == "btnLvlCreator2")
+                else if (l_params[0] + "" == "btnLvlCreator2")
                 {
                     guiManager.SetGuiState("gui_level_creator");
                     EventManager.DispatchTriggerEvent(this.ToString(), GameTriggerConstant.TRIGGER_PUZZLE_CREATOR2);
                 }
                 else
                 {
-					LevelChecker(p_parameter[0] + "");
+					LevelChecker(l_params[0] + "");
 				}
 
                 // Runs after every click branch, including the ones that change GUI state.

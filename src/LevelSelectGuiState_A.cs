@@ -40,8 +40,8 @@ public class LevelSelectGuiState_A : StateMachine.State
     /// </summary>
     private void SetLevelIcon()
     {
-        int i = 0;
-        int j = 0;
+        int l_firstLevel = 0;
+        int l_lastLevel = 0;
         int k = 0;
 
         //Reset all level list.
@@ -53,30 +53,30 @@ public class LevelSelectGuiState_A : StateMachine.State
 
 		if (levelGroup == LEVEL_GROUP1)
         {
-            i = 1;
-            j = 20;
+            l_firstLevel = 1;
+            l_lastLevel = 20;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_A/btnPrevSet"]).visible = false;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_A/btnNextSet"]).visible = true;
         }
             
         else if (levelGroup == LEVEL_GROUP2)
         {
-            i = 21;
-            j = 40;
+            l_firstLevel = 21;
+            l_lastLevel = 40;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_A/btnPrevSet"]).visible = true;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_A/btnNextSet"]).visible = true;
         }
         else if (levelGroup == LEVEL_GROUP3)
         {
-            i = 41;
-            j = 60;
+            l_firstLevel = 41;
+            l_lastLevel = 60;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_A/btnPrevSet"]).visible = true;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_A/btnNextSet"]).visible = false;
         }
 
         // Level status: 0 is locked (shown but disabled), 1 is open, 2 is solved (open, with the
         // finished mark).
-        for (k = i; k <= j; ++k)
+        for (k = l_firstLevel; k <= l_lastLevel; ++k)
         {
             switch (GameCoreWrapper.Instance.GetLevelStatus(k))
             {

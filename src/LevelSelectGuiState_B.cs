@@ -40,8 +40,8 @@ public class LevelSelectGuiState_B : StateMachine.State
     /// </summary>
     private void SetLevelIcon()
     {
-        int i = 0;
-        int j = 0;
+        int l_firstLevel = 0;
+        int l_lastLevel = 0;
         int k = 0;
 
         //Reset all level list.
@@ -53,29 +53,29 @@ public class LevelSelectGuiState_B : StateMachine.State
 
 		if (levelGroup == LEVEL_GROUP1)
         {
-            i = 1;
-            j = 20;
+            l_firstLevel = 1;
+            l_lastLevel = 20;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_B/btnPrevSet"]).visible = false;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_B/btnNextSet"]).visible = true;
         }
             
         else if (levelGroup == LEVEL_GROUP2)
         {
-            i = 21;
-            j = 40;
+            l_firstLevel = 21;
+            l_lastLevel = 40;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_B/btnPrevSet"]).visible = true;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_B/btnNextSet"]).visible = true;
         }
         else if (levelGroup == LEVEL_GROUP3)
         {
-            i = 41;
+            l_firstLevel = 41;
             // The last page has only 10 levels, 41 to 50, to match the 50 hidden by the reset.
-            j = 50;
+            l_lastLevel = 50;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_B/btnPrevSet"]).visible = true;
             ((UIButton)UIManager.GetInstance().controls["levelSelectUI_B/btnNextSet"]).visible = false;
         }
 
-        for (k = i; k <= j; ++k)
+        for (k = l_firstLevel; k <= l_lastLevel; ++k)
         {
 
             // Same status codes as chooser A (0 locked, 1 open, 2 solved), with no cheat pass, so
