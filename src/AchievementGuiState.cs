@@ -32,8 +32,8 @@ public class AchievementGuiState : StateMachine.State
         UIManager.GetInstance().enableGroup("AchievementsUi", true);
 
 		// Achievement initialization/loading
-		m_achieveUnlockTexture = (Texture)Resources.Load ("textures/achieveUnlock") as Texture;
-		m_achievelockTexture = (Texture)Resources.Load ("textures/achieveLock") as Texture;
+		m_achieveUnlockTexture = (Texture)Resources.Load ("textures/achieveUnlock");
+		m_achievelockTexture = (Texture)Resources.Load ("textures/achieveLock");
 		//End Achievement initialization/loading
 		
         GuiManager.uiMainBg.active = false;

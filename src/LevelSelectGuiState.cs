@@ -122,8 +122,7 @@ public class LevelSelectGuiState : StateMachine.State
 		// Any click not matched above lands here, so the control name must be "btnLvl" plus a
 		// number; int.Parse throws on anything else, and the number becomes the level passed to
 		// the game.
-		int id = int.Parse(p_level.Replace("btnLvl", ""));
-		SetPuzzleLevel (id);
+		SetPuzzleLevel (int.Parse(p_level.Replace("btnLvl", "")));
 	}
 
 	//==================================================

@@ -134,10 +134,9 @@ public class LevelSelectGuiState_A : StateMachine.State
     private void LevelChecker(string p_level)
     {
         //Intro Level
-		int i = int.Parse(p_level.Replace("btnLvl", ""));
         // SetPuzzleLevel switches to the game-play screen first, then sends the level trigger with
         // the parsed number.
-        SetPuzzleLevel(i);
+        SetPuzzleLevel(int.Parse(p_level.Replace("btnLvl", "")));
     }
 
     // Update is called once per frame

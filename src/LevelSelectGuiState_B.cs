@@ -113,8 +113,7 @@ public class LevelSelectGuiState_B : StateMachine.State
     private void LevelChecker(string p_level)
     {
         //Intro Level
-		int i = int.Parse(p_level.Replace("btnLvl", ""));
-        SetPuzzleLevel(i);
+        SetPuzzleLevel(int.Parse(p_level.Replace("btnLvl", "")));
     }
 
     // Update is called once per frame

@@ -54,8 +54,7 @@ public class MainMenuGuiState : StateMachine.State
             // path.
             if (!StringsConstant.GAME_TITLE.Equals("textures/title_trans/Title_Eng"))
             {
-                UnityEngine.Texture tempTitle = Resources.Load(StringsConstant.GAME_TITLE) as Texture2D;
-                (UIManager.GetInstance().controls["mainMenuUI/ImgTitle"] as UIImage).Value = tempTitle;
+                (UIManager.GetInstance().controls["mainMenuUI/ImgTitle"] as UIImage).Value = Resources.Load(StringsConstant.GAME_TITLE) as Texture2D;
             }
         }
 	}
