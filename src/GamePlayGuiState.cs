@@ -198,7 +198,7 @@ public class GamePlayGuiState : StateMachine.State
                         GameCoreWrapper.ShareFacebook();
 						// Sharing counts toward achievement 0 on every click, whatever the share
 						// call does.
-						Achievements.UpdateAchievement(0);
+						Achievements.UpdateAchievement(Achievements.THE_PREACHER);
 						
                         break;
                     

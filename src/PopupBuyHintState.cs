@@ -48,21 +48,21 @@ public class PopupBuyHintState : StateMachine.State {
 						EventManager.DispatchTriggerEvent(this.ToString(), GameTriggerConstant.TRIGGER_BUY_HINTS, "matchstick_buy_5_hints");
 						if (GameCoreWrapper.IS_CHEAT_ENABLE)
 						{
-							Achievements.UpdateAchievement(8);
+							Achievements.UpdateAchievement(Achievements.THE_WIZARD);
 						}
 						break;
 				case "btnBuyPack2Hints":
 						EventManager.DispatchTriggerEvent(this.ToString(), GameTriggerConstant.TRIGGER_BUY_HINTS, "matchstick_buy_10_hints");
 						if (GameCoreWrapper.IS_CHEAT_ENABLE)
 						{
-							Achievements.UpdateAchievement(9);
+							Achievements.UpdateAchievement(Achievements.THE_FREAK);
 						}
 						break;
 				case "btnBuyPack3Hints":
 						EventManager.DispatchTriggerEvent(this.ToString(), GameTriggerConstant.TRIGGER_BUY_HINTS, "matchstick_buy_25_hints");
 						if (GameCoreWrapper.IS_CHEAT_ENABLE)
 						{
-							Achievements.UpdateAchievement(10);
+							Achievements.UpdateAchievement(Achievements.THE_GIFTED);
 						}
 						break;						
 				// Closing clears the popup state and hides the group; both steps are needed to
