@@ -23,7 +23,7 @@ public class PopupDownloadMoreApps : StateMachine.State {
 		base.Init (p_machine);
 		UIManager.GetInstance().enableGroup(PopupDownloadMoreApps.PP_GROUP_ID, true);
 		GuiManager.uiMainBg.active = true;
-		(UIManager.GetInstance().controls["dlMorePopup/dlMoreTxt"] as UILabel).Value = Game.GetLocalizationManager().GetString(29) + "\n " + Game.GetLocalizationManager().GetString(30);
+		(UIManager.GetInstance().controls["dlMorePopup/dlMoreTxt"] as UILabel).Value = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.TTL_FREEAPP) + "\n " + Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.TXT_FREEAPP);
 		(UIManager.GetInstance().controls["dlMorePopup/dlMoreTxt"] as UILabel).alignment = TextAnchor.UpperLeft;
 		(UIManager.GetInstance().controls["dlMorePopup/dlMoreTxt"] as UILabel).font = "defaultFont";
 		(UIManager.GetInstance().controls["dlMorePopup/dlMoreTxt"] as UILabel).fontColor = Color.white;

@@ -28,19 +28,19 @@ public class PopupRateApp : StateMachine.State {
         UIManager.GetInstance().enableGroup(PopupRateApp.PP_GROUP_ID, true);
 		
 		GuiManager.uiMainBg.active = true;
-		(UIManager.GetInstance().controls["rateAppPopup/labelMessage"] as UILabel).Value = Game.GetLocalizationManager().GetString(32);
+		(UIManager.GetInstance().controls["rateAppPopup/labelMessage"] as UILabel).Value = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.TXT_RATE);
 		(UIManager.GetInstance().controls["rateAppPopup/labelMessage"] as UILabel).alignment = TextAnchor.MiddleCenter;
 		(UIManager.GetInstance().controls["rateAppPopup/labelMessage"] as UILabel).font = "defaultFont";
 		(UIManager.GetInstance().controls["rateAppPopup/labelMessage"] as UILabel).fontColor = Color.white;
 		(UIManager.GetInstance().controls["rateAppPopup/labelMessage"] as UILabel).InitLabel();
 
-        (UIManager.GetInstance().controls["rateAppPopup/labelRateApp"] as UILabel).Value = Game.GetLocalizationManager().GetString(33);
+        (UIManager.GetInstance().controls["rateAppPopup/labelRateApp"] as UILabel).Value = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.LBL_YES);
 		(UIManager.GetInstance().controls["rateAppPopup/labelRateApp"] as UILabel).alignment = TextAnchor.MiddleCenter;
 		(UIManager.GetInstance().controls["rateAppPopup/labelRateApp"] as UILabel).font = "defaultFont";
 		(UIManager.GetInstance().controls["rateAppPopup/labelRateApp"] as UILabel).fontColor = Color.white;
 		(UIManager.GetInstance().controls["rateAppPopup/labelRateApp"] as UILabel).InitLabel();
 
-        (UIManager.GetInstance().controls["rateAppPopup/labelRemindLater"] as UILabel).Value = Game.GetLocalizationManager().GetString(34);
+        (UIManager.GetInstance().controls["rateAppPopup/labelRemindLater"] as UILabel).Value = Game.GetLocalizationManager().GetString(_ILocalizedResource_Impl.LBL_NO);
 		(UIManager.GetInstance().controls["rateAppPopup/labelRemindLater"] as UILabel).alignment = TextAnchor.MiddleCenter;
 		(UIManager.GetInstance().controls["rateAppPopup/labelRemindLater"] as UILabel).font = "defaultFont";
 		(UIManager.GetInstance().controls["rateAppPopup/labelRemindLater"] as UILabel).fontColor = Color.white;
