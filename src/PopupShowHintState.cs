@@ -9,7 +9,7 @@ public class PopupShowHintState : StateMachine.State
 	
 	public GuiManager guiManager;
 	
-	// ----- added to prevent garbage collection ----- //
+	// ----- reused to prevent garbage collection ----- //
 	private Vector3 m_recycleVector = new Vector3();
 	
 	
@@ -28,7 +28,7 @@ public class PopupShowHintState : StateMachine.State
 		// set hint texture 
 		((UIImage)(UIManager.GetInstance().controls["showHintPopup/imgHint"])).Value = (Texture)Resources.Load("textures/Hints/hint_" + currLvl);
 
-		// added for the positioning of the tutorial texture
+		// positioning of the tutorial texture
 		Transform hintImg = ((UIImage)(UIManager.GetInstance().controls["showHintPopup/imgHint"])).transform;
 		// Only the listed levels shift the hint horizontally; every other level resets x to 0 so
 		// an offset left by an earlier level is not kept.
