@@ -39,7 +39,7 @@ public class LoadingScript : MonoBehaviour {
         Notification.GetInstance().requestPush ( "YOUR_PUSH_APP_ID" );
         AdManager l_ads = NetworkManager.GetInstance().GetAdManager();
         l_ads.DisplayAds();
-        l_ads.ChangeAdsPos ( 48 );
+        l_ads.ChangeAdsPos ( AdManager.TOP );
 	}
 
     void OnGUI()
