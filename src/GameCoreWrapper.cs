@@ -166,14 +166,14 @@ public class GameCoreWrapper
 	public bool IsHintAvailableAndUse()
 	{
 		// if have hints in acquired hints, use acquired hints first
-		int p_aquiredHints = GameCore.Instance.GetAquiredHintQuantity();
-		int p_premiumHints = GameCore.Instance.GetPremiumHintQuantity();
-		if(p_aquiredHints >= 1)
+		int _acquired_hints = GameCore.Instance.GetAquiredHintQuantity();
+		int _premium_hints = GameCore.Instance.GetPremiumHintQuantity();
+		if(_acquired_hints >= 1)
 		{
 			GameCore.Instance.UseAquiredHint();
 			return true;
 		}
-		else if(p_premiumHints >= 1)
+		else if(_premium_hints >= 1)
 		{
 			GameCore.Instance.UsePremiumHint();
 			return true;
@@ -225,12 +225,12 @@ public class GameCoreWrapper
 		string _fb_url = null;
 		string _message = StringsConstant.HELP_MESSAGE;
 		string _message_2 = null;
-		int _build_number = GameCoreWrapper.Instance.GetCurrentLevelProperties().currLvl;
+		int _level_number = GameCoreWrapper.Instance.GetCurrentLevelProperties().currLvl;
 		foreach(char _c in _message)
 		{
 			if(_c.Equals('#'))
 			{
-				_message_2 += _build_number.ToString();
+				_message_2 += _level_number.ToString();
 				break;
 			}
 			_message_2 += _c;
