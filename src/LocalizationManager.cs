@@ -54,12 +54,12 @@ public class LocalizationManager
 		return m_impl.LoadResource<T>(p_path);
     }
 	
-	public string GetString(int p_string)
+	public string GetString(int p_stringIdx)
 	{
 		if (m_impl == null)
 			return string.Empty;
 		
-		return m_impl.GetString(p_string);
+		return m_impl.GetString(p_stringIdx);
 	}
 
     public string encode(string p_string)

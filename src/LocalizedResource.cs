@@ -43,11 +43,11 @@ public class LocalizedResource
 		return m_impl.LoadResource<T>(p_path);
     }
 	
-	public static string GetString(int p_string)
+	public static string GetString(int p_stringIdx)
 	{
 		Init();
 		
-		return m_impl.GetString(p_string);
+		return m_impl.GetString(p_stringIdx);
 	}
 
     public static string encode(string p_string)
