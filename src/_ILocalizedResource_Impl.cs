@@ -178,12 +178,12 @@ public class _ILocalizedResource_Impl : MonoBehaviour ,ILocalizedResource
         string language = null;
         using (var javaClass = new AndroidJavaClass("java.util.Locale"))
         {
-            using (var list = javaClass.CallStatic<AndroidJavaObject>("getDefault"))
+            using (var locale = javaClass.CallStatic<AndroidJavaObject>("getDefault"))
             {
-                language = list.Call<string>("getLanguage");
+                language = locale.Call<string>("getLanguage");
                 // Only Chinese gets the country suffix; other languages use the bare code.
                 if (language.CompareTo("zh") == 0)
-                    language += "_" + list.Call<string>("getCountry");
+                    language += "_" + locale.Call<string>("getCountry");
             }
         }
 		// Enum.Parse throws for any code not in Languages, and this falls back to EN.
@@ -249,25 +249,25 @@ public class _ILocalizedResource_Impl : MonoBehaviour ,ILocalizedResource
 	public Font getFont(string p_font)
     {
         init();
-        Font tmp = null;
+        Font font = null;
         UnityEngine.Object obj = Resources.Load(RESOURCE_PATH + m_curLang + "/Fonts/" + p_font, typeof(Font));
-        tmp = obj as Font;
+        font = obj as Font;
 
-        if(tmp != null)
-            return tmp;
+        if(font != null)
+            return font;
 
 
 //DEFAULT TO EN
 //////////////////////////////////////////
 	obj = Resources.Load("localization/en/Fonts/" + p_font, typeof(Font));
-        tmp = obj as Font;
+        font = obj as Font;
 
-        if(tmp != null)
-            return tmp;
+        if(font != null)
+            return font;
 
 
         // Null when the font exists in neither folder.
-        return tmp;
+        return font;
     }
 	
     
