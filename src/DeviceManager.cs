@@ -75,7 +75,7 @@ public sealed class DeviceManager : MonoBehaviour
 		o.AddComponent<T>();
 		
 		o.transform.parent = transform;
-		m_networkInterfaces.Add(Network.player.ipAddress, o.GetComponent<T>() as NetworkInterface);
+		m_networkInterfaces.Add(Network.player.ipAddress, o.GetComponent<T>());
 	}
 	
 	public NetworkInterface GetNetworkInterface()
