@@ -125,8 +125,7 @@ public class Achievements
 	{
 		// Each milestone fires only on the exact count, so 15 failures unlock THE_PATIENT once;
 		// later counts skip it.
-		int failCtr = ++FailCtr;
-		switch(failCtr)
+		switch(++FailCtr)
 		{
 			case 15:
 				UpdateAchievement(THE_PATIENT);
@@ -153,8 +152,7 @@ public class Achievements
 	{
 		// THE_PREACHER and THE_GIFTED have no counter here and are unlocked only through
 		// UpdateAchievement from elsewhere.
-		int solvedCtr = ++SolvedCtr;
-		switch(solvedCtr)
+		switch(++SolvedCtr)
 		{
 			case 10:
 				UpdateAchievement(THE_LUCKY);
