@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// The gameplay jobs and the rules they rest on, played from the player, each run in its own
+/// Playing the puzzles and the rules that play rests on, from the player, each run in its own
 /// process.
 /// </summary>
 public class GameplayTests

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Rules the jobs rest on, through the game's own classes in this process. They share the game's
+/// Rules the game rests on, through the game's own classes in this process. They share the game's
 /// statics, so they run one after another against one fresh PlayerPrefs file.
 /// </summary>
 [Collection("game statics")]

@@ -3,9 +3,9 @@ using System.IO;
 using Xunit;
 
 /// <summary>
-/// The menu jobs, played from the player as a user plays them, each run in its own process.
+/// The menus and popups, played from the player as a user plays them, each run in its own process.
 /// </summary>
-public class JobTests
+public class MenuTests
 {
 	[Fact]
 	public void Launch_shows_the_loading_scene_then_the_main_menu_after_3_seconds()
