@@ -186,11 +186,11 @@ public class RuleTests
 		l_game.Play("wait 4", l_prefs);
 		dynamic l_core = l_game.Static("GameCoreWrapper", "Instance");
 
-		Assert.Equal(1, (int)l_core.GetLevelStatus(0));
-		Assert.Equal(1, (int)l_core.GetLevelStatus(1));
-		Assert.Equal(0, (int)l_core.GetLevelStatus(61));
-		l_core.SetLevelStatus(61, 2);
-		Assert.Equal(0, (int)l_core.GetLevelStatus(61));
+		Assert.Equal(GameCoreWrapper.LEVEL_STATS_OPEN, (int)l_core.GetLevelStatus(0));
+		Assert.Equal(GameCoreWrapper.LEVEL_STATS_OPEN, (int)l_core.GetLevelStatus(1));
+		Assert.Equal(GameCoreWrapper.LEVEL_STATS_LOCKED, (int)l_core.GetLevelStatus(61));
+		l_core.SetLevelStatus(61, GameCoreWrapper.LEVEL_STATS_FINISHED);
+		Assert.Equal(GameCoreWrapper.LEVEL_STATS_LOCKED, (int)l_core.GetLevelStatus(61));
 		Assert.DoesNotContain("level_61", File.ReadAllText(l_prefs));
 	}
 }
