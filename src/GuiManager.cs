@@ -173,8 +173,8 @@ public class GuiManager : MonoBehaviour
 		EventManager.AddTriggerListener(TriggerListener);
 		
 		GameHall.GetInstance();
-		GameHall.setDebugLevel(0);
-		GameHall.setGameId(32300);
+		GameHall.setDebugLevel(GameHall.DEBUGLVL_RELEASE);
+		GameHall.setGameId(GameCoreWrapper.GAME_ID);
 	}
 	
 	void TriggerListener(string p_callerName, EventObject p_event)
