@@ -94,7 +94,7 @@ public class UIButton : UIControl
     }
     public override float alpha
     {
-        // Reads and writes the material colour's alpha and bypasses the base m_color field.
+        // Reads and writes the material colour's alpha and bypasses the base m_alpha field.
         get { return this.renderer.material.color.a; }
         set
         {

@@ -265,7 +265,7 @@ public abstract partial class UIControl : MonoBehaviour
 
 	    m_isVisible = true;
 
-	    m_color = 1.0f;
+	    m_alpha = 1.0f;
 
 		m_calculatedRect = new Rect(0,0,0,0);
 		
@@ -389,11 +389,11 @@ public abstract partial class UIControl : MonoBehaviour
         {
             get
             {
-                return m_color;
+                return m_alpha;
             }
             set
             {
-                m_color = value;
+                m_alpha = value;
             }
         }
 		#endregion
@@ -422,7 +422,7 @@ public abstract partial class UIControl : MonoBehaviour
     protected object m_value;
     protected bool m_isVisible;
     protected bool m_isEnabled;
-	protected float m_color;
+	protected float m_alpha;
 
     public bool animateFirstBeforeExecuting = false;
 	
