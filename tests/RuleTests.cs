@@ -130,8 +130,6 @@ public class RuleTests
 	[Fact]
 	public void Every_level_parses_with_sticks_on_edges_and_solutions_exactly_numMoves_away()
 	{
-		EventHandler l_ignore = (p_caller, p_event) => { };
-		EventManager.AddTriggerListener(l_ignore);
 		LevelIdConstant.InitializeLevelProperties();
 		foreach (string l_id in LevelIdConstant.ID_LEVEL)
 		{
@@ -148,7 +146,6 @@ public class RuleTests
 					Assert.True(l_solution.IsSubsetOf(l_puzzle) && l_puzzle.Count - l_solution.Count == l_properties.numMoves, l_id);
 			}
 		}
-		EventManager.RemoveTriggerListener(l_ignore);
 	}
 
 	[Fact]
