@@ -183,7 +183,6 @@ namespace UnityEngine
 		private static bool s_moved;
 		private static Vector2 s_position;
 		private static Vector2 s_lastPosition;
-		private static Vector2 s_framePosition;
 		private static readonly List<KeyCode> s_pendingKeys = new List<KeyCode>();
 		private static readonly List<KeyCode> s_keysDown = new List<KeyCode>();
 		private static readonly List<KeyCode> s_keysUp = new List<KeyCode>();
@@ -191,7 +190,7 @@ namespace UnityEngine
 
 		public static bool multiTouchEnabled { get; set; }
 		public static string inputString { get { return string.Empty; } }
-		public static Vector3 mousePosition { get { return s_framePosition; } }
+		public static Vector3 mousePosition { get { return s_position; } }
 		public static int touchCount { get { return s_touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
 
@@ -212,7 +211,6 @@ namespace UnityEngine
 			s_keysDown.Clear();
 			s_keysDown.AddRange(s_pendingKeys);
 			s_pendingKeys.Clear();
-			s_framePosition = s_position;
 
 			Touch l_touch = new Touch();
 			l_touch.position = s_position;
