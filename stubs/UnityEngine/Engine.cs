@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static readonly List<Object> s_pendingDestroy = new List<Object>();
 		internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
 		internal static readonly List<KeyValuePair<Rect, string>> s_labels = new List<KeyValuePair<Rect, string>>();
-		private static readonly Dictionary<string, MethodInfo> s_messages = new Dictionary<string, MethodInfo>();
+		private static readonly Dictionary<(Type, string), MethodInfo> s_messages = new Dictionary<(Type, string), MethodInfo>();
 		private static readonly Dictionary<string, int> s_levels = new Dictionary<string, int>();
 
 		internal static string s_pendingLevel;
@@ -58,7 +58,7 @@ namespace UnityEngine
 		internal static void SendMessage(MonoBehaviour p_target, string p_message, params object[] p_args)
 		{
 			Type l_type = p_target.GetType();
-			string l_key = l_type.AssemblyQualifiedName + ":" + p_message;
+			(Type, string) l_key = (l_type, p_message);
 			MethodInfo l_method;
 			if (!s_messages.TryGetValue(l_key, out l_method))
 			{
