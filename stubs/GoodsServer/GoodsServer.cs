@@ -105,9 +105,10 @@ public sealed class GoodsServer
 	/// </summary>
 	public static void Main(string[] p_args)
 	{
-		GoodsServer l_server = new GoodsServer(p_args.Length > 0 ? p_args[0] : "127.0.0.1:8080");
+		string l_address = p_args.Length > 0 ? p_args[0] : "127.0.0.1:8080";
+		GoodsServer l_server = new GoodsServer(l_address);
 		l_server.Start();
-		Console.WriteLine("[goods] serving on " + (p_args.Length > 0 ? p_args[0] : "127.0.0.1:8080"));
+		Console.WriteLine("[goods] serving on " + l_address);
 		Thread.Sleep(Timeout.Infinite);
 	}
 }
